@@ -24,7 +24,7 @@ case "${1:-test}" in
         dotnet build Tests/Tests.csproj -nologo -v q
         runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
         set +e
-        mono "$runner" Tests/bin/Debug/net48/Tests.dll -noshadow -parallel none | tee build/test.log
+        mono "$runner" Tests/bin/Debug/net48/Tests.dll -noshadow -parallel none -maxthreads 1 | tee build/test.log
         rc=${PIPESTATUS[0]}
         set -e
         sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' build/test.log |
