@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using Xunit;
 
 /// <summary>Card-like test pages and a pixel comparison.</summary>
 static class TestImages
@@ -31,5 +32,42 @@ static class TestImages
             for (int j = 0; j < x.Height; j++)
                 if (x.GetPixel(i, j).ToArgb() != y.GetPixel(i, j).ToArgb()) return false;
         return true;
+    }
+}
+
+static class GreyPages
+{
+    /// <summary>An 8-bit grey PGM page (white, a dark block placed by seed) for the card-reader stand-in.</summary>
+    public static byte[,] Write(string folder, string name, int seed, int width = 101, int height = 90)
+    {
+        Directory.CreateDirectory(folder);
+        var pixels = new byte[height, width];
+        var data = new byte[width * height];
+        for (int y = 0; y < height; y++)
+            for (int x = 0; x < width; x++)
+            {
+                bool block = x >= 15 + seed * 5 && x < 70 + seed * 5 && y >= 10 + seed * 4 && y < 60 + seed * 4;
+                pixels[y, x] = data[y * width + x] = (byte)(block ? 20 + y : 250);
+            }
+        using (var f = File.Create(Path.Combine(folder, name)))
+        {
+            byte[] header = System.Text.Encoding.ASCII.GetBytes("P5\n" + width + " " + height + "\n255\n");
+            f.Write(header, 0, header.Length);
+            f.Write(data, 0, data.Length);
+        }
+        return pixels;
+    }
+
+    /// <summary>Mean absolute grey difference between an image and the page.</summary>
+    public static double MeanDifference(Image image, byte[,] page)
+    {
+        var bmp = new Bitmap(image);
+        Assert.Equal(page.GetLength(1), bmp.Width);
+        Assert.Equal(page.GetLength(0), bmp.Height);
+        double sum = 0;
+        for (int y = 0; y < bmp.Height; y++)
+            for (int x = 0; x < bmp.Width; x++)
+                sum += System.Math.Abs(bmp.GetPixel(x, y).R - page[y, x]);
+        return sum / (bmp.Width * bmp.Height);
     }
 }

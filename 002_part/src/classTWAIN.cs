@@ -75,7 +75,8 @@ public static unsafe class classTWAIN
 	static Image ErrorImage()
 	{
 		using (var stream = typeof(classTWAIN).Assembly.GetManifestResourceStream("error.png"))
-			return new Bitmap(stream);
+		using (var loaded = new Bitmap(stream))
+			return new Bitmap(loaded);
 	}
 
 	public static void BitMapUnLockImage()

@@ -22,7 +22,7 @@ namespace GalroVel
             _instance = null;
             // The temp path is fixed on first access to Instance, next to the document file at
             // that moment. Later changes to the document path do not move it.
-            _tempFileName = String.Format("{0}\\temp.bmp", System.IO.Path.GetDirectoryName(Document.Instance.FileName));
+            _tempFileName = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Document.Instance.FileName), "temp.bmp");
             _stream = null;
             _bmp = null;
             _jpegFileName = "";

@@ -131,7 +131,7 @@ namespace Drarodex.ScannerLibrary
         private bool InitializeTS860()
         {
             Scanner ts860Scanner = new TS860Scanner(this);
-            string[] devices = Win32.GetInstalledImagingDevices();
+            string[] devices = Win32.GetInstalledImagingDevices().ToArray();
             foreach (string device in devices)
             {
                 // Exact, case-sensitive match; the scanner is added once, on the first match.

@@ -44,6 +44,7 @@ namespace Drarodex.ScannerLibrary.Utilities {
         public const Int32 ALLCLASSES = 0x00000004;
         public const Int32 PROFILE = 0x00000008;
         public const Int32 DEVICEINTERFACE = 0x00000010;
+        public const Int32 FUNCTIONCLASS = 0x00000020;
     }
 
     /// <summary>

@@ -82,12 +82,12 @@ namespace Drarodex.ScannerLibrary.Utilities
 						// 情報なし
 						break;
 					}
-					string clazz = GetDeviceRegistryPropertyString(hDevInfo, ref devInfo, (int)DIREG.CLASS);
+					string clazz = GetDeviceRegistryPropertyString(hDevInfo, ref devInfo, (int)SPDRP.CLASS);
 					// Only devices in the Image setup class are kept, and entries with an empty
 					// description are skipped.
 					if (string.Equals(clazz, "Image", StringComparison.OrdinalIgnoreCase))
 					{
-						string deviceDesc = GetDeviceRegistryPropertyString(hDevInfo, ref devInfo, (int)DIREG.DEV);
+						string deviceDesc = GetDeviceRegistryPropertyString(hDevInfo, ref devInfo, (int)SPDRP.DEVICEDESC);
 						if (!string.IsNullOrEmpty(deviceDesc))
 						{
 							dest.Add(deviceDesc);
@@ -138,10 +138,10 @@ namespace Drarodex.ScannerLibrary.Utilities
 						// 情報なし
 						break;
 					}
-					string clazz = GetDeviceRegistryPropertyString(hDevInfo, ref devInfo, (int)DIREG.CLASS);
+					string clazz = GetDeviceRegistryPropertyString(hDevInfo, ref devInfo, (int)SPDRP.CLASS);
 					if (string.Equals(clazz, "Image", StringComparison.OrdinalIgnoreCase))
 					{
-						string deviceDesc = GetDeviceRegistryPropertyString(hDevInfo, ref devInfo, (int)DIREG.DEV);
+						string deviceDesc = GetDeviceRegistryPropertyString(hDevInfo, ref devInfo, (int)SPDRP.DEVICEDESC);
 						if (!string.IsNullOrEmpty(deviceDesc))
 						{
 							dest.Add(deviceDesc);
