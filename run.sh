@@ -33,6 +33,6 @@ case "${1:-test}" in
         ;;
     example)
         dotnet build Example/Example.csproj -nologo -v q
-        mono Example/bin/Debug/net48/Example.exe
+        mono Example/bin/Debug/net48/Example.exe build/example
         ;;
 esac
