@@ -36,6 +36,7 @@ public class CardServiceTests : IDisposable
         Assert.Equal(101, login["employeeCode"]);
         Assert.Equal(11, login["departCode"]);
         Assert.Equal("7", login["groupid"]);
+        Assert.Equal("B101", login["billCode"]);
         Assert.False(string.IsNullOrEmpty((string)login["cookie"]));
         return (string)login["cookie"];
     }

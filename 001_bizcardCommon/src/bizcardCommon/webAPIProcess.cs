@@ -99,7 +99,7 @@ namespace bizcardCommon
                 var stream2 = new System.IO.MemoryStream(bytes);
                 ResInfoLogin loginInfo = (ResInfoLogin)ser.ReadObject(stream2);
 
-                string billCode = null;
+                string billCode = loginInfo.billCode;
                 int departCode = 0;
                 // SQLiteでは、DBNullの挿入ができないので、
                 // ありえない値をdepartCodenullableのかわりに、代用する
@@ -115,7 +115,6 @@ namespace bizcardCommon
                 hashResAPI.Add("statusCode", loginInfo.statusCode);
                 hashResAPI.Add("employeeCode", loginInfo.employeeCode); 
                 hashResAPI.Add("departCode", departCode);
-                // billCode is always null here; the parsed loginInfo.billCode is not copied.
                 hashResAPI.Add("billCode", billCode);
                 hashResAPI.Add("errorMessage", loginInfo.errorMessage);
                 hashResAPI.Add("option", loginInfo.option);
