@@ -11,18 +11,16 @@ namespace Drarodex.Selrilia.Server.Base
 {
 	/// <summary>
 	/// Client of one service contract T. Proxy sends each call as the operation's [WebInvoke]
-	/// method to ServiceAddress + UriTemplate, with the request and the result as JSON.
+	/// method to the service address + UriTemplate, with the request and the result as JSON.
 	/// </summary>
 	public class BaseClient<T> where T : class
 	{
 		public BaseClient(string hostAddress)
 		{
 			var setting = (SettingAttribute)Attribute.GetCustomAttribute(typeof(T), typeof(SettingAttribute));
-			ServiceAddress = hostAddress + ":" + setting.Port + "/" + setting.Name + "/" + setting.Version;
-			Proxy = (T)new JsonProxy(ServiceAddress).GetTransparentProxy();
+			string address = hostAddress + ":" + setting.Port + "/" + setting.Name + "/" + setting.Version;
+			Proxy = (T)new JsonProxy(address).GetTransparentProxy();
 		}
-
-		public string ServiceAddress { get; private set; }
 
 		protected T Proxy { get; private set; }
 

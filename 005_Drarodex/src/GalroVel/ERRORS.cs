@@ -51,13 +51,10 @@ namespace GalroVel
         public Error(ERRORS.Codes code, string message)
         {
             Code = code;
-            Detail = message;
             Message = message == null ? Text(code) : Text(code) + " (" + message + ")";
         }
 
         public ERRORS.Codes Code { get; private set; }
-
-        public string Detail { get; private set; }
 
         public string Message { get; private set; }
 
