@@ -44,7 +44,8 @@ static class Program
                     string file = Path.Combine(scans, scanner.ScannerType + "_" + e.Index + ".jpg");
                     File.WriteAllBytes(file, e.Image);
                     cards.Add(file);
-                    Console.WriteLine("  " + scanner + " page " + e.Index + ": " + e.Format + ", " + e.Image.Length + " bytes -> " + file);
+                    using (var image = Image.FromStream(new MemoryStream(e.Image)))
+                        Console.WriteLine("  " + scanner + " page " + e.Index + ": " + e.Format + " " + image.Width + "x" + image.Height + ", " + e.Image.Length + " bytes -> " + file);
                 };
                 Console.WriteLine(scanner + ": " + scanner.Scan() + " page(s)");
             }
@@ -158,15 +159,17 @@ static class Program
         return card;
     }
 
+    /// <summary>The card as the reader sees it: on the reader's dark background, 20 pixels in from each edge.</summary>
     static void WritePgm(Bitmap card, string path)
     {
+        const int margin = 20;
         using (var f = File.Create(path))
         {
-            byte[] header = System.Text.Encoding.ASCII.GetBytes("P5\n" + card.Width + " " + card.Height + "\n255\n");
+            byte[] header = System.Text.Encoding.ASCII.GetBytes("P5\n" + (card.Width + 2 * margin) + " " + (card.Height + 2 * margin) + "\n255\n");
             f.Write(header, 0, header.Length);
-            for (int y = 0; y < card.Height; y++)
-                for (int x = 0; x < card.Width; x++)
-                    f.WriteByte((byte)(card.GetPixel(x, y).GetBrightness() * 255));
+            for (int y = -margin; y < card.Height + margin; y++)
+                for (int x = -margin; x < card.Width + margin; x++)
+                    f.WriteByte(x < 0 || y < 0 || x >= card.Width || y >= card.Height ? (byte)40 : (byte)(card.GetPixel(x, y).GetBrightness() * 255));
         }
     }
 

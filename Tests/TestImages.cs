@@ -38,7 +38,7 @@ static class TestImages
 static class GreyPages
 {
     /// <summary>An 8-bit grey PGM page (white, a dark block placed by seed) for the card-reader stand-in.</summary>
-    public static byte[,] Write(string folder, string name, int seed, int width = 101, int height = 90)
+    public static byte[,] Write(string folder, string name, int seed, int width = 101, int height = 90, int blockWidth = 55, int blockHeight = 50)
     {
         Directory.CreateDirectory(folder);
         var pixels = new byte[height, width];
@@ -46,7 +46,7 @@ static class GreyPages
         for (int y = 0; y < height; y++)
             for (int x = 0; x < width; x++)
             {
-                bool block = x >= 15 + seed * 5 && x < 70 + seed * 5 && y >= 10 + seed * 4 && y < 60 + seed * 4;
+                bool block = x >= 15 + seed * 5 && x < 15 + blockWidth + seed * 5 && y >= 10 + seed * 4 && y < 10 + blockHeight + seed * 4;
                 pixels[y, x] = data[y * width + x] = (byte)(block ? 20 + y : 250);
             }
         using (var f = File.Create(Path.Combine(folder, name)))
@@ -58,16 +58,15 @@ static class GreyPages
         return pixels;
     }
 
-    /// <summary>Mean absolute grey difference between an image and the page.</summary>
-    public static double MeanDifference(Image image, byte[,] page)
+    /// <summary>Mean absolute grey difference between an image and an area of the page.</summary>
+    public static double MeanDifference(Image image, byte[,] page, Rectangle area)
     {
         var bmp = new Bitmap(image);
-        Assert.Equal(page.GetLength(1), bmp.Width);
-        Assert.Equal(page.GetLength(0), bmp.Height);
+        Assert.Equal(area.Size, bmp.Size);
         double sum = 0;
         for (int y = 0; y < bmp.Height; y++)
             for (int x = 0; x < bmp.Width; x++)
-                sum += System.Math.Abs(bmp.GetPixel(x, y).R - page[y, x]);
+                sum += System.Math.Abs(bmp.GetPixel(x, y).R - page[area.Y + y, area.X + x]);
         return sum / (bmp.Width * bmp.Height);
     }
 }

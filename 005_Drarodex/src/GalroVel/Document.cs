@@ -25,8 +25,8 @@ namespace GalroVel
         public string FileName { get; set; }
 
         /// <summary>
-        /// Scans one page with the settings into memory and returns it, or null when the scan failed
-        /// (the failure is in ERRORS).
+        /// Scans one page with the settings into memory and returns it, cropped to the card when
+        /// AutomaticedSkew is on, or null when the scan failed (the failure is in ERRORS).
         /// </summary>
         public Image ScanOnMemory()
         {
@@ -36,7 +36,19 @@ namespace GalroVel
             {
                 return null;
             }
-            ImageController.Instance.InitWithMemoryStream();
+            // The corrected card is written to the temp file; without one the scanned page is returned.
+            if (_settings.AutomaticedSkew)
+            {
+                ImageController.Instance.CropBitmap();
+            }
+            if (File.Exists(ImageController.Instance.TempBmpFileName))
+            {
+                ImageController.Instance.InitWithExistingFile(ImageController.Instance.TempBmpFileName);
+            }
+            else
+            {
+                ImageController.Instance.InitWithMemoryStream();
+            }
             return ImageController.Instance.Image;
         }
 
