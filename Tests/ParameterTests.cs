@@ -34,6 +34,15 @@ public class ParameterTests
         Assert.Equal("ICAP_XRESOLUTION", cmd.Rows[1]["command"]);
         Assert.Equal("300", cmd.Rows[1]["value"]);
         Assert.Equal("", cmd.Rows[1]["comment"]);
+
+        // No row has a comment or valuetype element, so the inferred table has no such column.
+        File.WriteAllText(p.ParameterFilePath, "<root><parameter><datasourcename>ScannerA</datasourcename><command>CAP_FEEDERENABLED</command><value>true</value></parameter></root>");
+        p.LoadDataTableFromKeyString("Settings");
+        cmd = p.CreateCommandTable("ScannerA");
+        Assert.Equal("CAP_FEEDERENABLED", cmd.Rows[0]["command"]);
+        Assert.Equal("true", cmd.Rows[0]["value"]);
+        Assert.Equal("", cmd.Rows[0]["valuetype"]);
+        Assert.Equal("", cmd.Rows[0]["comment"]);
     }
 
     [Fact]

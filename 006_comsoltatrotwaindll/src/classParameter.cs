@@ -125,15 +125,15 @@ namespace com.soltatro.twain_dll {
                 // "scanner".
                 if (dsname.Equals(dataSource)) {
                     //Capture Setting
-                    Object dataitem = parameterRow[COLUMN_NAME_COMMAND];
-                    // A DBNull cell becomes an empty string through ToString, so missing optional
-                    // fields never throw.
+                    Object dataitem = tableParameter.Columns.Contains(COLUMN_NAME_COMMAND) ? parameterRow[COLUMN_NAME_COMMAND] : DBNull.Value;
+                    // A column that no row has, or a DBNull cell, becomes an empty string through
+                    // ToString, so missing optional fields never throw.
                     command = dataitem.ToString();
-                    dataitem = parameterRow[COLUMN_NAME_VALUE_TYPE];
+                    dataitem = tableParameter.Columns.Contains(COLUMN_NAME_VALUE_TYPE) ? parameterRow[COLUMN_NAME_VALUE_TYPE] : DBNull.Value;
                     valuetype = dataitem.ToString();
-                    dataitem = parameterRow[COLUMN_NAME_VALUE];
+                    dataitem = tableParameter.Columns.Contains(COLUMN_NAME_VALUE) ? parameterRow[COLUMN_NAME_VALUE] : DBNull.Value;
                     value = dataitem.ToString();
-                    dataitem = parameterRow[COLUMN_NAME_COMMENT];
+                    dataitem = tableParameter.Columns.Contains(COLUMN_NAME_COMMENT) ? parameterRow[COLUMN_NAME_COMMENT] : DBNull.Value;
                     comment = dataitem.ToString();
                     //Now write the parameter table
                     DataRow exicuteRow = cmdTable.NewRow();
