@@ -95,7 +95,7 @@ static class Program
         if (refused == null || (int)refused["statusCode"] != Const.NoError)
             Console.WriteLine("Login with a wrong password refused: " + (refused == null ? "no answer" : refused["statusCode"] + " " + refused["errorMessage"]));
 
-        Hashtable login = api.doLogin("taro@example.test", "taro-pass", url, "1.0", "");
+        Hashtable login = api.doLogin("taro@example.test", "taro+pass&名刺", url, "1.0", "");
         if (login == null || (int)login["statusCode"] != Const.NoError)
         {
             Console.WriteLine("Login refused: " + (login == null ? "no answer" : login["statusCode"] + " " + login["errorMessage"]));
@@ -113,14 +113,14 @@ static class Program
         }
         Console.WriteLine("Trial: " + api.getTrial(url, cookie)["trial"] + ", remaining " + api.getTrialCount(url, cookie)["trial"]);
 
-        Hashtable start = api.doUploadStart("taro@example.test", "taro-pass", url, cookie, DateTime.Now.ToString("yyyyMMdd"), receivers, "example", "1.0", cards.Count, 0, "example batch");
+        Hashtable start = api.doUploadStart("taro@example.test", "taro+pass&名刺", url, cookie, DateTime.Now.ToString("yyyyMMdd"), receivers, "example", "1.0", cards.Count, 0, "example batch");
         Console.WriteLine("Upload start: status " + start["statusCode"] + ", tranid " + start["tranid"]);
         foreach (string card in cards)
         {
-            Hashtable up = api.doUpload("taro@example.test", "taro-pass", url, cookie, (string)start["send_date"], (int)start["tranid"], "1.0", Path.GetDirectoryName(card), Path.GetFileName(card), null, null);
+            Hashtable up = api.doUpload("taro@example.test", "taro+pass&名刺", url, cookie, (string)start["send_date"], (int)start["tranid"], "1.0", Path.GetDirectoryName(card), Path.GetFileName(card), null, null);
             Console.WriteLine("Upload " + Path.GetFileName(card) + ": status " + up["statusCode"] + ", card id " + up["cardid"]);
         }
-        Hashtable end = api.doUploadEnd("taro@example.test", "taro-pass", cookie, (string)start["send_date"], url, (int)start["tranid"], cards.Count, "1.0");
+        Hashtable end = api.doUploadEnd("taro@example.test", "taro+pass&名刺", cookie, (string)start["send_date"], url, (int)start["tranid"], cards.Count, "1.0");
         Console.WriteLine("Upload end: status " + end["statusCode"]);
     }
 

@@ -31,7 +31,7 @@ public class CardServiceTests : IDisposable
 
     string Login()
     {
-        Hashtable login = api.doLogin("taro@example.test", "taro-pass", url, "1.0", "");
+        Hashtable login = api.doLogin("taro@example.test", "taro+pass&名刺", url, "1.0", "");
         Assert.Equal(Const.NoError, login["statusCode"]);
         Assert.Equal(101, login["employeeCode"]);
         Assert.Equal(11, login["departCode"]);
@@ -42,10 +42,12 @@ public class CardServiceTests : IDisposable
     }
 
     [Fact]
-    public void WrongPasswordIsAnAuthError()
+    public void WrongPasswordIsAnAuthErrorAndABadAddressAConnectException()
     {
         Hashtable login = api.doLogin("taro@example.test", "wrong", url, "1.0", "");
         Assert.Equal(Const.AuthError, login["statusCode"]);
+        var e = Assert.Throws<bizcardCommon.exception.ConnectException>(() => api.doLogin("taro@example.test", "wrong", "not an address", "1.0", ""));
+        Assert.Equal("接続に失敗しました", e.Message);
     }
 
     [Fact]
@@ -91,7 +93,7 @@ public class CardServiceTests : IDisposable
     {
         string cookie = Login();
         string folder = Path.Combine(Path.GetTempPath(), "cardsrc_" + Guid.NewGuid().ToString("N"));
-        Hashtable start = api.doUploadStart("taro@example.test", "taro-pass", url, cookie, "20261214", new ArrayList { 101, 102 }, "TravelScan 860", "1.0", 2, 0, "memo");
+        Hashtable start = api.doUploadStart("taro@example.test", "taro+pass&名刺", url, cookie, "20261214", new ArrayList { 101, 102 }, "TravelScan 860", "1.0", 2, 0, "memo");
         Assert.Equal(Const.NoError, start["statusCode"]);
         int tranId = (int)start["tranid"];
         string sendDate = (string)start["send_date"];
@@ -100,16 +102,16 @@ public class CardServiceTests : IDisposable
         for (int i = 0; i < 2; i++)
         {
             string card = WriteCard(folder, "card" + i + ".jpg", (byte)(i * 50));
-            Hashtable up = api.doUpload("taro@example.test", "taro-pass", url, cookie, sendDate, tranId, "1.0", folder, card, null, null);
+            Hashtable up = api.doUpload("taro@example.test", "taro+pass&名刺", url, cookie, sendDate, tranId, "1.0", folder, card, null, null);
             Assert.Equal(Const.NoError, up["statusCode"]);
             ids[i] = (int)up["cardid"];
             Assert.Equal(File.ReadAllBytes(Path.Combine(folder, card)), File.ReadAllBytes(Path.Combine(service.CardFolder, tranId.ToString(), ids[i] + ".jpg")));
         }
         Assert.NotEqual(ids[0], ids[1]);
 
-        Hashtable wrong = api.doUploadEnd("taro@example.test", "taro-pass", cookie, sendDate, url, tranId, 3, "1.0");
+        Hashtable wrong = api.doUploadEnd("taro@example.test", "taro+pass&名刺", cookie, sendDate, url, tranId, 3, "1.0");
         Assert.Equal(Const.ServerError, wrong["statusCode"]);
-        Hashtable end = api.doUploadEnd("taro@example.test", "taro-pass", cookie, sendDate, url, tranId, 2, "1.0");
+        Hashtable end = api.doUploadEnd("taro@example.test", "taro+pass&名刺", cookie, sendDate, url, tranId, 2, "1.0");
         Assert.Equal(Const.NoError, end["statusCode"]);
     }
 }

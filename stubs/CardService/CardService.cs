@@ -1,7 +1,9 @@
 // Stand-in for the card web service that bizcardCommon.webAPIProcess posts to. It is not that
 // service: a small HttpListener program on a loopback port that answers the same paths with the
-// JSON keys the ResInfo* classes read, keeps PLAY_SESSION sessions, takes its users from users.tsv
-// and stores uploaded cards under a folder (one sub-folder per transfer id).
+// JSON keys the ResInfo* classes read, keeps PLAY_SESSION sessions (Set-Cookie only on
+// /authenticate, where a session starts), checks the id and password of an upload batch, takes
+// its users from users.tsv and stores uploaded cards under a folder (one sub-folder per transfer
+// id).
 // Start: mono CardService.exe PORT [card folder]
 using System;
 using System.Collections.Generic;
@@ -119,7 +121,6 @@ public class CardService
             ctx.Response.StatusCode = 401;
             return null;
         }
-        ctx.Response.AddHeader("Set-Cookie", "PLAY_SESSION=" + SessionId(ctx.Request) + "; Path=/");
         switch (path)
         {
             case "/Users/get":
@@ -134,6 +135,8 @@ public class CardService
             case "/Bizcard/uploadbase":
             {
                 NameValueCollection form = ReadForm(ctx.Request);
+                if (form["id"] != me.Email || form["password"] != me.Password)
+                    return "{\"statusCode\":401,\"errorMessage\":\"id or password wrong\"}";
                 int count;
                 if (!int.TryParse(form["card_count"], out count) || count <= 0 || string.IsNullOrEmpty(form["receiver"]))
                     return "{\"statusCode\":500,\"errorMessage\":\"card_count or receiver missing\"}";
@@ -157,6 +160,8 @@ public class CardService
             case "/Bizcard/uploadend":
             {
                 NameValueCollection form = ReadForm(ctx.Request);
+                if (form["id"] != me.Email || form["password"] != me.Password)
+                    return "{\"statusCode\":401,\"errorMessage\":\"id or password wrong\"}";
                 int tranId, count;
                 Batch batch;
                 if (!int.TryParse(form["tranid"], out tranId) || !batches.TryGetValue(tranId, out batch) || batch.Owner != me)

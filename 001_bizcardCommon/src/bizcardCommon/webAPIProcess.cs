@@ -54,10 +54,9 @@ namespace bizcardCommon
                 throw new bizcardCommon.exception.ConnectException("接続に失敗しました");
             }
 
-            // Values go in unencoded, so an '&', '=' or '+' in the user ID or password changes the
-            // form fields the server sees; non-ASCII characters become '?' in the ASCII conversion
-            // below.
-            string data = "email=" + strUserID + "&password=" + strPassword + "&target=bizcard";
+            // The user ID and password are URL-encoded (UTF-8), so an '&', '=', '+' or non-ASCII
+            // character reaches the server as typed and the ASCII conversion below loses nothing.
+            string data = "email=" + HttpUtility.UrlEncode(strUserID) + "&password=" + HttpUtility.UrlEncode(strPassword) + "&target=bizcard";
             postdata = Encoding.ASCII.GetBytes(data);
             // ContentLength must equal the bytes actually written, so it is set from the encoded
             // array rather than from the string length.
@@ -72,7 +71,7 @@ namespace bizcardCommon
             }
             catch (Exception ex)
             {
-
+                return null;
             }
             try
             {
@@ -395,7 +394,7 @@ namespace bizcardCommon
             WebRequest request = makeHttpReqObj(strURL, "/Bizcard/uploadbase");
             request.Headers.Set("cookie", "PLAY_SESSION=" + Cookie);
 
-            string data = "id=" + strUserID + "&password=" + Passwd + "&date=" + strYYYYMMDDHHMISS + "&receiver=" ;
+            string data = "id=" + HttpUtility.UrlEncode(strUserID) + "&password=" + HttpUtility.UrlEncode(Passwd) + "&date=" + strYYYYMMDDHHMISS + "&receiver=" ;
             // Receivers are comma-joined without URL encoding. For example, [3, 7, 12] gives
             // "receiver=3,7,12".
             for (int i = 0; i < cardReceiverList.Count; i++)
@@ -406,8 +405,8 @@ namespace bizcardCommon
                 }
                 data = data + cardReceiverList[i];
             }
-            // Only the memo, scanner name and environment names are URL-encoded. scan_app_option
-            // is always sent empty.
+            // The ID, password, memo, scanner name and environment names are URL-encoded.
+            // scan_app_option is always sent empty.
             data = data + "&" + "card_count=" + intCardCount + "&receive_date=" + strRcvDATE + "&upload_memo=" + System.Web.HttpUtility.UrlEncode(strMemo) + "&freehandmemo_flag=" + checkedFeeehandMemo + "&scanner_name=" + System.Web.HttpUtility.UrlEncode(strScannerName) + "&env_machine_name=" + System.Web.HttpUtility.UrlEncode(System.Environment.MachineName) + "&env_user_name=" + System.Web.HttpUtility.UrlEncode(System.Environment.UserName) + "&env_local_ip_address=" + IP_Address + "&scan_app_option=" + "&version=" + strVersion; ;
             postdata = Encoding.ASCII.GetBytes(data);
             request.ContentLength = postdata.Length;
@@ -473,6 +472,7 @@ namespace bizcardCommon
         {
             Stream Rstream; //入力用ストリーム
             Hashtable hashResAPI = new Hashtable();
+            System.IO.FileStream fs = null;
             try
             {
                 //送信する情報を作る
@@ -524,7 +524,7 @@ namespace bizcardCommon
 
                 Console.WriteLine(strPicturePath + "\\" + strCardName);
                 //読み込む　アプロードしたいファイル保存された場所、読み込み専用にする
-                System.IO.FileStream fs = new System.IO.FileStream(strPicturePath + "\\" + strCardName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+                fs = new System.IO.FileStream(strPicturePath + "\\" + strCardName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 //送信する情報の(バウンダリの長さ＋境界線の長さ＋ファイルの長さ)
                 //で送る情報の長さを決める
                 req.ContentLength = postDataBytes.Length + boundaryBytes.Length + fs.Length;
@@ -585,6 +585,7 @@ namespace bizcardCommon
                 return hashResAPI;
             }catch (Exception ex)
             {
+                if (fs != null) fs.Close();
                 return null;
             }
         }
@@ -606,8 +607,8 @@ namespace bizcardCommon
 
                 char c = '&';
 
-                // As in doLogin, fields are not URL-encoded.
-                string data = "id=" + strUserID +  c +  "password=" + Passwd + c + "date=" + strYYYYMMDDHHMISS + c + "tranid=" + intTranID + c + "card_count=" + intCardCount + c + "version=" + strVersion;
+                // As in doLogin, the ID and password are URL-encoded.
+                string data = "id=" + HttpUtility.UrlEncode(strUserID) +  c +  "password=" + HttpUtility.UrlEncode(Passwd) + c + "date=" + strYYYYMMDDHHMISS + c + "tranid=" + intTranID + c + "card_count=" + intCardCount + c + "version=" + strVersion;
 
                 Byte[] postdata = Encoding.ASCII.GetBytes(data);
                 request.ContentLength = postdata.Length;
@@ -661,8 +662,7 @@ namespace bizcardCommon
         /// <summary>
         /// Returns the PLAY_SESSION value: the text after the first '=' up to the first ';'. For
         /// example, "PLAY_SESSION=abc; Path=/" gives "abc". If several entries match, the last one
-        /// wins. With no match it returns null. A null array throws, which the callers catch and
-        /// turn into null.
+        /// wins. With no match, or no cookie header at all, it returns null.
         /// </summary>
         private string CookieGeneration(string[] kookie)
         {
@@ -697,11 +697,11 @@ namespace bizcardCommon
 
         /// <summary>
         /// Takes the values of the last "Set-Cookie" or "cookie" header. GetValues by index relies
-        /// on AllKeys and index order matching. If neither header is present, test stays null.
+        /// on AllKeys and index order matching. If neither header is present, test stays empty.
         /// </summary>
         private string GetCookie(WebHeaderCollection Header){
             int i = 0;
-            string[] test=null;
+            string[] test=new string[0];
 
             foreach (string a in Header.AllKeys)
             {

@@ -5,10 +5,10 @@ namespace bizcardCommon.exception
     public class ConnectException : Exception
     {
         /// <summary>
-        /// As with RequestException, neither value reaches Exception.Message, which keeps its
-        /// default text.
+        /// As with RequestException, errMsg is also Exception.Message, and both values can be read
+        /// back through errorCode and strErrMsg.
         /// </summary>
-        public ConnectException(int errCode, string errMsg)
+        public ConnectException(int errCode, string errMsg) : base(errMsg)
         {
             errorCode = errCode;
             strErrMsg = errMsg;
@@ -16,12 +16,12 @@ namespace bizcardCommon.exception
         /// <summary>
         /// errorCode stays 0 with this constructor.
         /// </summary>
-        public ConnectException(string errMsg)
+        public ConnectException(string errMsg) : base(errMsg)
         {
             strErrMsg = errMsg;
         }
 
-        private int errorCode { get; set; }
-        private string strErrMsg { get; set; }
+        public int errorCode { get; private set; }
+        public string strErrMsg { get; private set; }
     }
 }

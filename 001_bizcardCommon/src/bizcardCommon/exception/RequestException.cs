@@ -5,10 +5,10 @@ namespace bizcardCommon.exception
     public class RequestException : Exception
     {
         /// <summary>
-        /// The code and the message are kept in private properties only. Base Exception.Message is
-        /// not set, so it shows the default text, not errMsg.
+        /// errMsg is also the base Exception.Message; the code and the message can be read back
+        /// through errorCode and strErrMsg.
         /// </summary>
-        public RequestException(int errCode, string errMsg)
+        public RequestException(int errCode, string errMsg) : base(errMsg)
         {
             errorCode = errCode;
             strErrMsg = errMsg;
@@ -16,12 +16,12 @@ namespace bizcardCommon.exception
         /// <summary>
         /// errorCode stays 0 with this constructor.
         /// </summary>
-        public RequestException(string errMsg)
+        public RequestException(string errMsg) : base(errMsg)
         {
             strErrMsg = errMsg;
         }
         
-        private int errorCode { get; set; }
-        private string strErrMsg { get; set; }
+        public int errorCode { get; private set; }
+        public string strErrMsg { get; private set; }
     }
 }
