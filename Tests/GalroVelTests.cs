@@ -60,7 +60,7 @@ public class GalroVelTests : IDisposable
             Assert.Equal(new Size(110, 140), saved.Size);
 
         var formats = new[] { Tuple.Create(0, ".tif", ImageFormat.Tiff), Tuple.Create(2, ".bmp", ImageFormat.Bmp),
-                              Tuple.Create(4, ".jpg", ImageFormat.Jpeg), Tuple.Create(7, ".png", ImageFormat.Png) };
+                              Tuple.Create(4, ".jpg", ImageFormat.Jpeg), Tuple.Create(7, ".png", ImageFormat.Png), Tuple.Create(9, ".exif", ImageFormat.Jpeg) };
         foreach (var format in formats)
         {
             Assert.True(images.CreateFile(Path.Combine(folder, "out", "card"), format.Item1, 90));
@@ -83,6 +83,33 @@ public class GalroVelTests : IDisposable
         Assert.Contains("切り出し", error.Message);
         images.InitWithExistingFile(images.TempBmpFileName);
         Assert.Equal(new Size(200, 150), images.Image.Size);
+
+        // Without a scan to crop the failure is recorded and reported.
+        images.Close();
+        images.DeleteTempFile();
+        ERRORS.Instance.Reset();
+        Assert.False(images.CropBitmap());
+        Assert.Equal(ERRORS.Codes.System, ERRORS.Instance.Errors.Single().Code);
+    }
+
+    [Fact]
+    public void ColourAndBlackWhitePagesGetTheirBitmapHeader()
+    {
+        // Two lines of two pixels, given bottom line first: colour (3 bytes a pixel, BGR) and
+        // black/white (1 bit a pixel, 1 white), each line padded to 4 bytes.
+        var pages = new[] { Tuple.Create((short)4, new byte[] { 255, 0, 0, 255, 0, 0, 0, 0, 0, 0, 255, 0, 0, 255, 0, 0 }, Color.Blue),
+                            Tuple.Create((short)2, new byte[] { 0xC0, 0, 0, 0, 0, 0, 0, 0 }, Color.White) };
+        images.OnMemory = true;
+        foreach (var page in pages)
+        {
+            images.OpenStream();
+            images.createBitmapHeader(2, 2, 300, page.Item1, page.Item2.Length / 2);
+            images.addLine(2, 0, page.Item2.Length / 2, page.Item2);
+            images.InitWithMemoryStream();
+            Assert.Equal(new Size(2, 2), images.Image.Size);
+            Assert.Equal(page.Item3.ToArgb(), images.Image.GetPixel(1, 1).ToArgb());
+            Assert.NotEqual(page.Item3.ToArgb(), images.Image.GetPixel(1, 0).ToArgb());
+        }
     }
 
     [Fact]

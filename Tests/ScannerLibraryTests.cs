@@ -89,7 +89,10 @@ public class ScannerLibraryTests : IDisposable
         // The first card fills most of its page and is cropped; the second is too small to crop.
         var pages = new[] { GreyPages.Write(reader, "1.pgm", 0, blockWidth: 80, blockHeight: 70), GreyPages.Write(reader, "2.pgm", 2) };
         var areas = new[] { new Rectangle(15, 10, 80, 70), new Rectangle(0, 0, 101, 90) };
-        Assert.True(manager.Initialize(null, ConfigPath));
+        // Exif pages are JPEG files.
+        string config = Path.Combine(root, "exif.xml");
+        File.WriteAllText(config, File.ReadAllText(ConfigPath).Replace("Jfif", "Exif"));
+        Assert.True(manager.Initialize(null, config));
         Scanner ts860 = manager.ScannerList.Single(s => s is TS860Scanner);
         var acquired = Collect(ts860);
 
@@ -97,7 +100,10 @@ public class ScannerLibraryTests : IDisposable
         Assert.Equal(new[] { 1, 2 }, acquired.Select(e => e.Index));
         for (int i = 0; i < 2; i++)
             using (var image = Image.FromStream(new MemoryStream(acquired[i].Image)))
+            {
+                Assert.Equal(System.Drawing.Imaging.ImageFormat.Jpeg, image.RawFormat);
                 Assert.True(GreyPages.MeanDifference(image, pages[i], areas[i]) < 4);
+            }
         Assert.Empty(ERRORS.Instance.Errors);
 
         Assert.Throws<ScannerNoPaperException>(() => ts860.Scan());

@@ -36,19 +36,12 @@ namespace GalroVel
             {
                 return null;
             }
-            // The corrected card is written to the temp file; without one the scanned page is returned.
+            // The corrected card replaces the scanned page in the stream.
             if (_settings.AutomaticedSkew)
             {
                 ImageController.Instance.CropBitmap();
             }
-            if (File.Exists(ImageController.Instance.TempBmpFileName))
-            {
-                ImageController.Instance.InitWithExistingFile(ImageController.Instance.TempBmpFileName);
-            }
-            else
-            {
-                ImageController.Instance.InitWithMemoryStream();
-            }
+            ImageController.Instance.InitWithMemoryStream();
             return ImageController.Instance.Image;
         }
 

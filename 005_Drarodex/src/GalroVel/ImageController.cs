@@ -134,18 +134,12 @@ namespace GalroVel
         }
 
         /// <summary>
-        /// The stream is released before writing. Failures are added to the error list instead of
-        /// being thrown.
+        /// The stream that the bitmap was read from is released after writing. Failures are added
+        /// to the error list instead of being thrown.
         /// </summary>
         public bool Save(string fileName)
         {
             bool ok = true;
-
-            if (_stream != null)
-            {
-                _stream.Close();
-                _stream = null;
-            }
 
             try
             {
@@ -155,6 +149,12 @@ namespace GalroVel
             {
                 ok = false;
                 ERRORS.Instance.Errors.Add(new Error(ERRORS.Codes.System, e.Message));
+            }
+
+            if (_stream != null)
+            {
+                _stream.Close();
+                _stream = null;
             }
 
             return ok;
@@ -189,7 +189,9 @@ namespace GalroVel
                 }
                 else
                 {
-                    fs = new FileStream(_tempFileName, FileMode.Open, System.IO.FileAccess.Read);
+                    // Read into memory, so the temp file is not held open when the result is
+                    // saved over it.
+                    fs = new MemoryStream(File.ReadAllBytes(_tempFileName));
                     bmp = new Bitmap(fs);
                 }
 
@@ -209,7 +211,7 @@ namespace GalroVel
                 result = NativeLibs.ScanCardImageCorrection(hbmp, pPalette, ref rect, ref bmpout, ref img, ref err);
 
                 // err 1 to 3 means too much was cut away. Any other err, a nonzero result or a
-                // null bmpout leaves the temp file unchanged and still returns true.
+                // null bmpout leaves the scan unchanged and still returns true.
                 switch (err)
                 {
                     case 1:
@@ -222,8 +224,20 @@ namespace GalroVel
                     default:
                         if ((result == 0) && (bmpout != IntPtr.Zero))
                         {
-                            Image tempImage = System.Drawing.Image.FromHbitmap(bmpout, img);
-                            tempImage.Save(_tempFileName);
+                            using (Image tempImage = System.Drawing.Image.FromHbitmap(bmpout, img))
+                            {
+                                if (OnMemory)
+                                {
+                                    // The corrected card replaces the scan in the stream
+                                    // that later steps decode.
+                                    _stream = new MemoryStream();
+                                    tempImage.Save(_stream, ImageFormat.Bmp);
+                                }
+                                else
+                                {
+                                    tempImage.Save(_tempFileName);
+                                }
+                            }
                         }
 
                         break;
@@ -231,6 +245,7 @@ namespace GalroVel
             }
             catch (System.Exception e)
             {
+                ok = false;
                 ERRORS.Instance.Errors.Add(new Error(ERRORS.Codes.System, e.Message));
             }
             finally
@@ -390,7 +405,8 @@ namespace GalroVel
                         break;
                     case 9:
                         outFile = Path.ChangeExtension(v_imagefile_name, ".exif");
-                        _bmp.Save(outFile, ImageFormat.Exif);
+                        // An Exif file is a JPEG file; GDI+ has no Exif encoder.
+                        _bmp.Save(outFile, ImageFormat.Jpeg);
                         break;
                 }
             }
@@ -495,24 +511,26 @@ namespace GalroVel
             bmpihInfoHeader.biClrImportant = 0;
 
             T_RGBQUAD[] rgb;
-            rgb = new T_RGBQUAD[256];
+            // 24-bit colour has no palette; 1-bit black/white has black and white.
+            rgb = new T_RGBQUAD[bmpihInfoHeader.biBitCount == 24 ? 0 : 1 << bmpihInfoHeader.biBitCount];
             int i;
 
-            // Headers and palette are written only for 8-bit images. Modes 1 and 64 both get the
-            // same grey ramp palette.
+            // Modes 1 and 64 both get the same grey ramp palette.
             switch (bmpihInfoHeader.biBitCount)
             {
+                case 1:
+                case 24:
                 case 8: // 8 bit grayscale palette
-                    for (i = 0; i < 256; i++)
+                    for (i = 0; i < rgb.Length; i++)
                     {
-                        rgb[i].rgbBlue = (byte)i;
-                        rgb[i].rgbGreen = (byte)i;
-                        rgb[i].rgbRed = (byte)i;
+                        rgb[i].rgbBlue = (byte)(i * 255 / (rgb.Length - 1));
+                        rgb[i].rgbGreen = rgb[i].rgbBlue;
+                        rgb[i].rgbRed = rgb[i].rgbBlue;
                         rgb[i].rgbReserved = (byte)0;
                     }
 
                     // fill in long values in bitmap header
-                    bmpfhFileHeader.bfOffBits = (UInt32)(sizeof(T_BITMAPFILEHEADER) + bmpihInfoHeader.biSize + (sizeof(T_RGBQUAD) * 256));
+                    bmpfhFileHeader.bfOffBits = (UInt32)(sizeof(T_BITMAPFILEHEADER) + bmpihInfoHeader.biSize + (sizeof(T_RGBQUAD) * rgb.Length));
                     // nBytesPerLine is taken as the stored row stride. With 1000 bytes per line
                     // and 600 lines, bfSize = 1078 + 600000 = 601078.
                     bmpfhFileHeader.bfSize = (UInt32)(bmpfhFileHeader.bfOffBits + nBytesPerLine * nImgH);

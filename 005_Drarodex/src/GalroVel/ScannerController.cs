@@ -133,8 +133,12 @@ namespace GalroVel
                         read_height
                     );
                     // Zero or negative lines would never drain remain_height, so the loop stops by
-                    // throwing instead.
-                    if (read_line <= 0) throw new System.Exception(Resource.ERR_GENERAL_SCAN);
+                    // throwing instead, after freeing the block buffer.
+                    if (read_line <= 0)
+                    {
+                        System.Runtime.InteropServices.Marshal.FreeCoTaskMem(piImageBlock);
+                        throw new System.Exception(Resource.ERR_GENERAL_SCAN);
+                    }
                     // A count above 40 would overrun the 40-line buffer, so it is clamped to the
                     // requested count.
                     if (read_line > 40) read_line = (short)((40 <= remain_height) ? 40 : remain_height);

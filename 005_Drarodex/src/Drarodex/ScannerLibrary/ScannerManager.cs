@@ -31,7 +31,7 @@ namespace Drarodex.ScannerLibrary
         {
             get
             {
-                // Deferred query, so it reflects the list when enumerated; the list is null after
+                // Deferred query, so it reflects the list when enumerated; the list is empty after
                 // Terminate.
                 return this.ScannerList.Where(item => item.IsOnline);
             }
@@ -95,7 +95,7 @@ namespace Drarodex.ScannerLibrary
             {
                 if (this.ScannerList != null)
                 {
-                    this.ScannerList = null;
+                    this.ScannerList = new List<Scanner>();
                 }
 
                 if (twainInitialized)
@@ -118,10 +118,11 @@ namespace Drarodex.ScannerLibrary
         /// Reset owner information
         /// </summary>
         /// <param name="owner"></param>
-        public void ResetOwner(System.Windows.Forms.IWin32Window owner)
+        /// <returns>True if success, as Initialize.</returns>
+        public bool ResetOwner(System.Windows.Forms.IWin32Window owner)
         {
             // Rebuilds the whole manager: the list, the config and the TWAIN session.
-            this.Initialize(owner, this.ConfigPath);
+            return this.Initialize(owner, this.ConfigPath);
         }
 
         /// <summary>

@@ -20,8 +20,8 @@ namespace Drarodex.ScannerLibrary.Utilities
 		/// <returns></returns>
 		public static System.Drawing.Imaging.ImageFormat GetSystemFormat(ImageFormat format)
 		{
-			// Tiff and TiffMulti both map to GDI+ Tiff, and Exif and Spiff both map to Exif;
-			// Unknown and any unlisted value give null.
+			// Tiff and TiffMulti both map to GDI+ Tiff, and Exif and Spiff, both JPEG files, map to
+			// Jpeg (GDI+ has no Exif encoder); Unknown and any unlisted value give null.
 			switch (format)
 			{
 				case ImageFormat.Tiff:
@@ -33,7 +33,7 @@ namespace Drarodex.ScannerLibrary.Utilities
 					return System.Drawing.Imaging.ImageFormat.Jpeg;
 				case ImageFormat.Exif:
 				case ImageFormat.Spiff:
-					return System.Drawing.Imaging.ImageFormat.Exif;
+					return System.Drawing.Imaging.ImageFormat.Jpeg;
 				case ImageFormat.Png:
 					return System.Drawing.Imaging.ImageFormat.Png;
 				case ImageFormat.Unknown:
