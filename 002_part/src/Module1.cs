@@ -12,22 +12,22 @@ internal partial class Module1
 	internal static int ExitCallbackFlag;
 
 	[FixedAddressValueType]
-	internal static b.Progress.State ProgressStateApp;
+	internal static CrtImplementationDetails.Progress.State ProgressStateApp;
 
 	[FixedAddressValueType]
 	internal static bool ShutdownFlag;
 
 	[FixedAddressValueType]
-	internal static b.Progress.State ProgressStateDomain;
+	internal static CrtImplementationDetails.Progress.State ProgressStateDomain;
 
 	[FixedAddressValueType]
 	internal static int ExitCallbackDepth;
 
 	[FixedAddressValueType]
-	internal static b.Progress.State ProgressStateLoad;
+	internal static CrtImplementationDetails.Progress.State ProgressStateLoad;
 
 	[FixedAddressValueType]
-	internal static b.Progress.State ProgressStateUnload;
+	internal static CrtImplementationDetails.Progress.State ProgressStateUnload;
 
 	[FixedAddressValueType]
 	internal static uint __exit_list_size_app_domain;
@@ -862,7 +862,7 @@ internal partial class Module1
 
 	internal static unsafe void ReleaseTwainModule(ClibTWAINModule* t)
 	{
-		DestroyTwainModule((ATL.ck*)t);
+		DestroyTwainModule((ATL.CAtlDllModuleT*)t);
 	}
 
 	internal static unsafe void ReleaseTwainApp(ClibTWAINApp* t)
@@ -1001,7 +1001,7 @@ internal partial class Module1
 		return true;
 	}
 
-	internal static unsafe void ReleaseCl(ATL.cl* t)
+	internal static unsafe void ReleaseAtlModuleT(ATL.CAtlModuleT* t)
 	{
 		DestroyAtlModule((ATL.CAtlModule*)t);
 	}
@@ -1279,32 +1279,32 @@ internal partial class Module1
 
 	internal static void ResetProgressStateLoad()
 	{
-		ProgressStateLoad = b.Progress.State.Uninitialized;
+		ProgressStateLoad = CrtImplementationDetails.Progress.State.Uninitialized;
 	}
 
 	internal static void ResetProgressStateDomain()
 	{
-		ProgressStateDomain = b.Progress.State.Uninitialized;
+		ProgressStateDomain = CrtImplementationDetails.Progress.State.Uninitialized;
 	}
 
 	internal static void ResetProgressStateUnload()
 	{
-		ProgressStateUnload = b.Progress.State.Uninitialized;
+		ProgressStateUnload = CrtImplementationDetails.Progress.State.Uninitialized;
 	}
 
 	internal static void ResetProgressStateApp()
 	{
-		ProgressStateApp = b.Progress.State.Uninitialized;
+		ProgressStateApp = CrtImplementationDetails.Progress.State.Uninitialized;
 	}
 
-	internal static unsafe void ReportDefaultDomainFailure(b.LanguageSupport* t)
+	internal static unsafe void ReportDefaultDomainFailure(CrtImplementationDetails.LanguageSupport* t)
 	{
 		SetGcHandleTarget((GcHandleHolder*)t, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		InitDefaultDomain();
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe void ReportUnloadRegistrationFailure(b.LanguageSupport* t)
+	internal static unsafe void ReportUnloadRegistrationFailure(CrtImplementationDetails.LanguageSupport* t)
 	{
 		SetGcHandleTarget((GcHandleHolder*)t, "The C++ module failed to load during registration for the unload events.\n");
 		RegisterUnloadHandler(new EventHandler(OnDomainUnload));
@@ -1358,7 +1358,7 @@ internal partial class Module1
 	/// </summary>
 	[DebuggerStepThrough]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-	internal static unsafe void ExitAppDomain(b.LanguageSupport* t, Exception innerException)
+	internal static unsafe void ExitAppDomain(CrtImplementationDetails.LanguageSupport* t, Exception innerException)
 	{
 		try
 		{
@@ -1385,7 +1385,7 @@ internal partial class Module1
 	/// </summary>
 	[DebuggerStepThrough]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-	internal static unsafe void InitManagedDomain(b.LanguageSupport* t)
+	internal static unsafe void InitManagedDomain(CrtImplementationDetails.LanguageSupport* t)
 	{
 		bool ar = false;
 		RuntimeHelpers.PrepareConstrainedRegions();
@@ -1426,7 +1426,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe b.LanguageSupport* InitLanguageSupport(b.LanguageSupport* t)
+	internal static unsafe CrtImplementationDetails.LanguageSupport* InitLanguageSupport(CrtImplementationDetails.LanguageSupport* t)
 	{
 		// The holder keeps a GCHandle that starts with no target. SetGcHandleTarget later stores
 		// the failure message in it.
@@ -1434,7 +1434,7 @@ internal partial class Module1
 		return t;
 	}
 
-	internal static unsafe void ReleaseLanguageSupport(b.LanguageSupport* t)
+	internal static unsafe void ReleaseLanguageSupport(CrtImplementationDetails.LanguageSupport* t)
 	{
 		FreeGcHandle((GcHandleHolder*)t);
 	}
@@ -1599,7 +1599,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static ModuleHandle GetThisModuleHandle()
 	{
-		return typeof(b.ThisModule).Module.ModuleHandle;
+		return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
 	}
 
 	/// <summary>

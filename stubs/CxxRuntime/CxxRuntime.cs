@@ -11,7 +11,7 @@ namespace std
 	internal struct ios_base { }
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
 	internal struct LanguageSupport { }
 	internal class ThisModule { }
@@ -29,8 +29,8 @@ namespace ATL
 	internal struct _ATL_CATMAP_ENTRY { }
 	internal struct _ATL_MODULE70 { }
 	internal struct _ATL_REGMAP_ENTRY { }
-	internal struct ck { }
-	internal struct cl { }
+	internal struct CAtlDllModuleT { }
+	internal struct CAtlModuleT { }
 }
 
 internal struct NativeString { }

@@ -44,7 +44,7 @@ internal partial class Module1
 
 	internal static void UninitializeProcess() { ProcessStartupDone = false; }
 
-	internal static unsafe void InitializeDomain(b.LanguageSupport* t) { DomainStartupDone = true; }
+	internal static unsafe void InitializeDomain(CrtImplementationDetails.LanguageSupport* t) { DomainStartupDone = true; }
 
 	internal static void InitDefaultDomain() { }
 
@@ -54,5 +54,5 @@ internal partial class Module1
 
 	internal static unsafe void DestroyAtlModule(ATL.CAtlModule* t) { }
 
-	internal static unsafe void DestroyTwainModule(ATL.ck* t) { }
+	internal static unsafe void DestroyTwainModule(ATL.CAtlDllModuleT* t) { }
 }
