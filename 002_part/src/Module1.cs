@@ -484,9 +484,9 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void* _encoded_null();
 
-	internal static unsafe sbyte* GetExceptionMessage(std.logic_error* t)
+	internal static unsafe sbyte* GetExceptionMessage(std.logic_error* error)
 	{
-		return StringCStr((NativeString*)((nint)t + 12));
+		return StringCStr((NativeString*)((nint)error + 12));
 	}
 
 	internal static unsafe float FIX32ToFloat(TW_FIX32* _fix32)
@@ -505,42 +505,42 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool getcurrent(TW_CAPABILITY* pCap, short* val)
 	{
-		uint ar;
-		bool @as = false;
+		uint hContainer;
+		bool found = false;
 		// The container handle sits at offset 4 of TW_CAPABILITY and the container type at offset
 		// 2. A zero handle means the source returned no container.
-		ar = (uint)(*(int*)((nint)pCap + 4));
-		if (0u != ar)
+		hContainer = (uint)(*(int*)((nint)pCap + 4));
+		if (0u != hContainer)
 		{
-			TW_ENUMERATION_INT16* t;
-			ushort dc = *(ushort*)((nint)pCap + 2);
+			TW_ENUMERATION_INT16* enumeration;
+			ushort conType = *(ushort*)((nint)pCap + 2);
 			// Container type 4 is an enumeration: item type at 0, current index at 6, items from
 			// 14. The current value is items[currentIndex]. With index 3 and 2-byte items it is
 			// read at offset 14 + 3 × 2 = 20.
-			if (4 == dc)
+			if (4 == conType)
 			{
-				t = (TW_ENUMERATION_INT16*)_DSM_LockMemory(ar);
-				if (1 == *(ushort*)t)
+				enumeration = (TW_ENUMERATION_INT16*)_DSM_LockMemory(hContainer);
+				if (1 == *(ushort*)enumeration)
 				{
-					*val = *(short*)(*(int*)((nint)t + 6) * 2 + (nint)t + 14);
-					@as = true;
+					*val = *(short*)(*(int*)((nint)enumeration + 6) * 2 + (nint)enumeration + 14);
+					found = true;
 				}
 				// The container is unlocked on every path that locked it, including when the item
 				// type did not match.
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
-			else if (5 == dc)
+			else if (5 == conType)
 			{
-				TW_ONEVALUE_INT16* by = (TW_ONEVALUE_INT16*)_DSM_LockMemory(ar);
-				if (1 == *(ushort*)by)
+				TW_ONEVALUE_INT16* oneValue = (TW_ONEVALUE_INT16*)_DSM_LockMemory(hContainer);
+				if (1 == *(ushort*)oneValue)
 				{
-					*val = *(short*)((nint)by + 2);
-					@as = true;
+					*val = *(short*)((nint)oneValue + 2);
+					found = true;
 				}
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
 		}
-		return @as;
+		return found;
 	}
 
 	/// <summary>
@@ -549,38 +549,38 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool getcurrent(TW_CAPABILITY* pCap, ushort* val)
 	{
-		TW_ENUMERATION_UINT16* t;
-		uint ar;
-		bool @as = false;
-		ar = (uint)(*(int*)((nint)pCap + 4));
-		if (0u != ar)
+		TW_ENUMERATION_UINT16* enumeration;
+		uint hContainer;
+		bool found = false;
+		hContainer = (uint)(*(int*)((nint)pCap + 4));
+		if (0u != hContainer)
 		{
-			TW_ONEVALUE* by;
-			ushort dc = *(ushort*)((nint)pCap + 2);
-			if (4 == dc)
+			TW_ONEVALUE* oneValue;
+			ushort conType = *(ushort*)((nint)pCap + 2);
+			if (4 == conType)
 			{
-				t = (TW_ENUMERATION_UINT16*)_DSM_LockMemory(ar);
-				if (4 == *(ushort*)t)
+				enumeration = (TW_ENUMERATION_UINT16*)_DSM_LockMemory(hContainer);
+				if (4 == *(ushort*)enumeration)
 				{
-					*val = *(ushort*)(*(int*)((nint)t + 6) * 2 + (nint)t + 14);
-					@as = true;
+					*val = *(ushort*)(*(int*)((nint)enumeration + 6) * 2 + (nint)enumeration + 14);
+					found = true;
 				}
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
-			else if (5 == dc)
+			else if (5 == conType)
 			{
-				by = (TW_ONEVALUE*)_DSM_LockMemory(ar);
+				oneValue = (TW_ONEVALUE*)_DSM_LockMemory(hContainer);
 				// The single-value item is stored as a 32-bit field, and only its low 16 bits are
 				// kept.
-				if (4 == *(ushort*)by)
+				if (4 == *(ushort*)oneValue)
 				{
-					*(short*)val = (short)(*(int*)((nint)by + 2));
-					@as = true;
+					*(short*)val = (short)(*(int*)((nint)oneValue + 2));
+					found = true;
 				}
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
 		}
-		return @as;
+		return found;
 	}
 
 	/// <summary>
@@ -591,35 +591,35 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool getcurrent(TW_CAPABILITY* pCap, StrBuffer32* val)
 	{
-		uint t;
-		bool ar = false;
-		t = (uint)(*(int*)((nint)pCap + 4));
-		if (0u != t)
+		uint hContainer;
+		bool found = false;
+		hContainer = (uint)(*(int*)((nint)pCap + 4));
+		if (0u != hContainer)
 		{
-			TW_ONEVALUE_STR32* @as;
-			ushort dc = *(ushort*)((nint)pCap + 2);
-			if (4 == dc)
+			TW_ONEVALUE_STR32* oneValue;
+			ushort conType = *(ushort*)((nint)pCap + 2);
+			if (4 == conType)
 			{
-				TW_ENUMERATION_STR32* by = (TW_ENUMERATION_STR32*)_DSM_LockMemory(t);
-				if (9 == *(ushort*)by)
+				TW_ENUMERATION_STR32* enumeration = (TW_ENUMERATION_STR32*)_DSM_LockMemory(hContainer);
+				if (9 == *(ushort*)enumeration)
 				{
-					strcpy_s((sbyte*)val, 34u, (sbyte*)((nint)by + *(int*)((nint)by + 6) * 34 + 14));
-					ar = true;
+					strcpy_s((sbyte*)val, 34u, (sbyte*)((nint)enumeration + *(int*)((nint)enumeration + 6) * 34 + 14));
+					found = true;
 				}
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
-			else if (5 == dc)
+			else if (5 == conType)
 			{
-				@as = (TW_ONEVALUE_STR32*)_DSM_LockMemory(t);
-				if (9 == *(ushort*)@as)
+				oneValue = (TW_ONEVALUE_STR32*)_DSM_LockMemory(hContainer);
+				if (9 == *(ushort*)oneValue)
 				{
-					strcpy_s((sbyte*)val, 34u, (sbyte*)((nint)@as + 2));
-					ar = true;
+					strcpy_s((sbyte*)val, 34u, (sbyte*)((nint)oneValue + 2));
+					found = true;
 				}
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
 		}
-		return ar;
+		return found;
 	}
 
 	/// <summary>
@@ -628,35 +628,35 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool getcurrent(TW_CAPABILITY* pCap, StrBuffer64* val)
 	{
-		uint t;
-		bool ar = false;
-		t = (uint)(*(int*)((nint)pCap + 4));
-		if (0u != t)
+		uint hContainer;
+		bool found = false;
+		hContainer = (uint)(*(int*)((nint)pCap + 4));
+		if (0u != hContainer)
 		{
-			TW_ONEVALUE_STR64* @as;
-			ushort dc = *(ushort*)((nint)pCap + 2);
-			if (4 == dc)
+			TW_ONEVALUE_STR64* oneValue;
+			ushort conType = *(ushort*)((nint)pCap + 2);
+			if (4 == conType)
 			{
-				TW_ENUMERATION_STR64* by = (TW_ENUMERATION_STR64*)_DSM_LockMemory(t);
-				if (10 == *(ushort*)by)
+				TW_ENUMERATION_STR64* enumeration = (TW_ENUMERATION_STR64*)_DSM_LockMemory(hContainer);
+				if (10 == *(ushort*)enumeration)
 				{
-					strcpy_s((sbyte*)val, 66u, (sbyte*)((nint)by + *(int*)((nint)by + 6) * 66 + 14));
-					ar = true;
+					strcpy_s((sbyte*)val, 66u, (sbyte*)((nint)enumeration + *(int*)((nint)enumeration + 6) * 66 + 14));
+					found = true;
 				}
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
-			else if (5 == dc)
+			else if (5 == conType)
 			{
-				@as = (TW_ONEVALUE_STR64*)_DSM_LockMemory(t);
-				if (10 == *(ushort*)@as)
+				oneValue = (TW_ONEVALUE_STR64*)_DSM_LockMemory(hContainer);
+				if (10 == *(ushort*)oneValue)
 				{
-					strcpy_s((sbyte*)val, 66u, (sbyte*)((nint)@as + 2));
-					ar = true;
+					strcpy_s((sbyte*)val, 66u, (sbyte*)((nint)oneValue + 2));
+					found = true;
 				}
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
 		}
-		return ar;
+		return found;
 	}
 
 	/// <summary>
@@ -665,35 +665,35 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool getcurrent(TW_CAPABILITY* pCap, StrBuffer128* val)
 	{
-		uint t;
-		bool ar = false;
-		t = (uint)(*(int*)((nint)pCap + 4));
-		if (0u != t)
+		uint hContainer;
+		bool found = false;
+		hContainer = (uint)(*(int*)((nint)pCap + 4));
+		if (0u != hContainer)
 		{
-			TW_ONEVALUE_STR128* @as;
-			ushort dc = *(ushort*)((nint)pCap + 2);
-			if (4 == dc)
+			TW_ONEVALUE_STR128* oneValue;
+			ushort conType = *(ushort*)((nint)pCap + 2);
+			if (4 == conType)
 			{
-				TW_ENUMERATION_STR128* by = (TW_ENUMERATION_STR128*)_DSM_LockMemory(t);
-				if (11 == *(ushort*)by)
+				TW_ENUMERATION_STR128* enumeration = (TW_ENUMERATION_STR128*)_DSM_LockMemory(hContainer);
+				if (11 == *(ushort*)enumeration)
 				{
-					strcpy_s((sbyte*)val, 130u, (sbyte*)((nint)by + *(int*)((nint)by + 6) * 130 + 14));
-					ar = true;
+					strcpy_s((sbyte*)val, 130u, (sbyte*)((nint)enumeration + *(int*)((nint)enumeration + 6) * 130 + 14));
+					found = true;
 				}
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
-			else if (5 == dc)
+			else if (5 == conType)
 			{
-				@as = (TW_ONEVALUE_STR128*)_DSM_LockMemory(t);
-				if (11 == *(ushort*)@as)
+				oneValue = (TW_ONEVALUE_STR128*)_DSM_LockMemory(hContainer);
+				if (11 == *(ushort*)oneValue)
 				{
-					strcpy_s((sbyte*)val, 130u, (sbyte*)((nint)@as + 2));
-					ar = true;
+					strcpy_s((sbyte*)val, 130u, (sbyte*)((nint)oneValue + 2));
+					found = true;
 				}
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
 		}
-		return ar;
+		return found;
 	}
 
 	/// <summary>
@@ -702,47 +702,47 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool getcurrent(TW_CAPABILITY* pCap, StrBuffer255* val)
 	{
-		uint t;
-		bool ar = false;
-		t = (uint)(*(int*)((nint)pCap + 4));
-		if (0u != t)
+		uint hContainer;
+		bool found = false;
+		hContainer = (uint)(*(int*)((nint)pCap + 4));
+		if (0u != hContainer)
 		{
-			TW_ONEVALUE_STR255* @as;
-			ushort dc = *(ushort*)((nint)pCap + 2);
-			if (4 == dc)
+			TW_ONEVALUE_STR255* oneValue;
+			ushort conType = *(ushort*)((nint)pCap + 2);
+			if (4 == conType)
 			{
-				TW_ENUMERATION_STR255* by = (TW_ENUMERATION_STR255*)_DSM_LockMemory(t);
-				if (12 == *(ushort*)by)
+				TW_ENUMERATION_STR255* enumeration = (TW_ENUMERATION_STR255*)_DSM_LockMemory(hContainer);
+				if (12 == *(ushort*)enumeration)
 				{
-					strcpy_s((sbyte*)val, 256u, (sbyte*)((nint)by + *(int*)((nint)by + 6) * 256 + 14));
-					ar = true;
+					strcpy_s((sbyte*)val, 256u, (sbyte*)((nint)enumeration + *(int*)((nint)enumeration + 6) * 256 + 14));
+					found = true;
 				}
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
-			else if (5 == dc)
+			else if (5 == conType)
 			{
-				@as = (TW_ONEVALUE_STR255*)_DSM_LockMemory(t);
-				if (12 == *(ushort*)@as)
+				oneValue = (TW_ONEVALUE_STR255*)_DSM_LockMemory(hContainer);
+				if (12 == *(ushort*)oneValue)
 				{
-					strcpy_s((sbyte*)val, 256u, (sbyte*)((nint)@as + 2));
-					ar = true;
+					strcpy_s((sbyte*)val, 256u, (sbyte*)((nint)oneValue + 2));
+					found = true;
 				}
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
 		}
-		return ar;
+		return found;
 	}
 
-	internal static unsafe void SetTiffNumerator(CTiffWriter* t, int _numerator, int _denominator)
+	internal static unsafe void SetTiffNumerator(CTiffWriter* writer, int _numerator, int _denominator)
 	{
-		*(int*)((nint)t + 36) = _numerator;
-		*(int*)((nint)t + 40) = _denominator;
+		*(int*)((nint)writer + 36) = _numerator;
+		*(int*)((nint)writer + 40) = _denominator;
 	}
 
-	internal static unsafe void SetTiffDenominator(CTiffWriter* t, int _numerator, int _denominator)
+	internal static unsafe void SetTiffDenominator(CTiffWriter* writer, int _numerator, int _denominator)
 	{
-		*(int*)((nint)t + 44) = _numerator;
-		*(int*)((nint)t + 48) = _denominator;
+		*(int*)((nint)writer + 44) = _numerator;
+		*(int*)((nint)writer + 48) = _denominator;
 	}
 
 	/// <summary>
@@ -762,27 +762,27 @@ internal partial class Module1
 		return 1;
 	}
 
-	internal static unsafe int InitCriticalSectionSafe(ATL.CComCriticalSection* t)
+	internal static unsafe int InitCriticalSectionSafe(ATL.CComCriticalSection* criticalSection)
 	{
 		// Starts as the general failure code. It becomes success once the critical section is
 		// initialised, or the out-of-memory result when initialisation raises the no-memory
 		// status.
-		int ar = -2147467259;
+		int hr = -2147467259;
 		try
 		{
-			InitializeCriticalSection((_RTL_CRITICAL_SECTION*)t);
-			ar = 0;
+			InitializeCriticalSection((_RTL_CRITICAL_SECTION*)criticalSection);
+			hr = 0;
 		}
 		catch when (Marshal.GetExceptionCode() == -1073741801)
 		{
-			ar = -2147024882;
+			hr = -2147024882;
 		}
-		return ar;
+		return hr;
 	}
 
-	internal static unsafe void ReleaseBstr(ATL.CComBSTR* t)
+	internal static unsafe void ReleaseBstr(ATL.CComBSTR* bstr)
 	{
-		SysFreeString(*(char**)t);
+		SysFreeString(*(char**)bstr);
 	}
 
 	internal static int _AfxInitManaged()
@@ -790,15 +790,15 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal static unsafe void SerializeObject(CObject* t, CArchive* ar)
+	internal static unsafe void SerializeObject(CObject* obj, CArchive* archive)
 	{
 	}
 
-	internal static unsafe void DisposeObject(CObject* t)
+	internal static unsafe void DisposeObject(CObject* obj)
 	{
 	}
 
-	internal static unsafe void DumpObject(CObject* t, CDumpContext* dc)
+	internal static unsafe void DumpObject(CObject* obj, CDumpContext* dumpContext)
 	{
 	}
 
@@ -807,24 +807,24 @@ internal partial class Module1
 		_atexit_m((delegate*<void>)(&ModuleExitCallback));
 	}
 
-	internal static unsafe void ReleaseModule(ATL.CAtlModule* t)
+	internal static unsafe void ReleaseModule(ATL.CAtlModule* module)
 	{
-		DestroyAtlModule(t);
+		DestroyAtlModule(module);
 	}
 
-	internal static unsafe int AddModuleRef(ATL.CAtlModule* t)
+	internal static unsafe int AddModuleRef(ATL.CAtlModule* module)
 	{
-		return InterlockedIncrement((int*)((nint)t + 8));
+		return InterlockedIncrement((int*)((nint)module + 8));
 	}
 
-	internal static unsafe int ReleaseModuleRef(ATL.CAtlModule* t)
+	internal static unsafe int ReleaseModuleRef(ATL.CAtlModule* module)
 	{
-		return InterlockedDecrement((int*)((nint)t + 8));
+		return InterlockedDecrement((int*)((nint)module + 8));
 	}
 
-	internal static unsafe int GetModuleRefCount(ATL.CAtlModule* t)
+	internal static unsafe int GetModuleRefCount(ATL.CAtlModule* module)
 	{
-		return *(int*)((nint)t + 8);
+		return *(int*)((nint)module + 8);
 	}
 
 	/// <summary>
@@ -838,49 +838,49 @@ internal partial class Module1
 		{
 			return 0u;
 		}
-		char* ar, @as;
-		ushort t;
-		char* by = lpszPathName;
-		@as = lpszPathName;
+		char* next, current;
+		ushort ch;
+		char* fileName = lpszPathName;
+		current = lpszPathName;
 		if (*(ushort*)lpszPathName != (ushort)0)
 		{
 			do
 			{
-				ar = CharNextW(@as);
-				t = (ushort)(*(ushort*)@as);
-				if (t == 92 || t == 47 || t == 58)
+				next = CharNextW(current);
+				ch = (ushort)(*(ushort*)current);
+				if (ch == 92 || ch == 47 || ch == 58)
 				{
-					by = ar;
+					fileName = next;
 				}
-				@as = ar;
+				current = next;
 			}
-			while (*(ushort*)ar != (ushort)0);
+			while (*(ushort*)next != (ushort)0);
 		}
 		// The byte distance is halved because the characters are 2 bytes wide.
-		return (uint)(int)((nint)by - (nint)lpszPathName >> 1);
+		return (uint)(int)((nint)fileName - (nint)lpszPathName >> 1);
 	}
 
-	internal static unsafe void ReleaseTwainModule(ClibTWAINModule* t)
+	internal static unsafe void ReleaseTwainModule(ClibTWAINModule* module)
 	{
-		DestroyTwainModule((ATL.CAtlDllModuleT*)t);
+		DestroyTwainModule((ATL.CAtlDllModuleT*)module);
 	}
 
-	internal static unsafe void ReleaseTwainApp(ClibTWAINApp* t)
+	internal static unsafe void ReleaseTwainApp(ClibTWAINApp* app)
 	{
-		AppTerminate((CWinApp*)t);
+		AppTerminate((CWinApp*)app);
 	}
 
-	internal static unsafe int TwainAppInitialize(ClibTWAINApp* t)
+	internal static unsafe int TwainAppInitialize(ClibTWAINApp* app)
 	{
-		return AppExitCode((CWinApp*)t);
+		return AppExitCode((CWinApp*)app);
 	}
 
-	internal static unsafe int TwainAppRun(ClibTWAINApp* t)
+	internal static unsafe int TwainAppRun(ClibTWAINApp* app)
 	{
-		return AppRunCode((CWinApp*)t);
+		return AppRunCode((CWinApp*)app);
 	}
 
-	internal static unsafe byte* GetTwainFilePointer(ClibTWAINApp* t)
+	internal static unsafe byte* GetTwainFilePointer(ClibTWAINApp* app)
 	{
 		return TWAINGetFilePointer();
 	}
@@ -895,29 +895,29 @@ internal partial class Module1
 		return TWAINGetFileHeaderPointer();
 	}
 
-	internal static unsafe void UnlockTwainImage(ClibTWAINApp* t)
+	internal static unsafe void UnlockTwainImage(ClibTWAINApp* app)
 	{
 		TWAINUnLockImage();
 	}
 
-	internal static unsafe int InitializeTwain(ClibTWAINApp* t, HWND__* parent)
+	internal static unsafe int InitializeTwain(ClibTWAINApp* app, HWND__* parent)
 	{
 		return TWAINInitialization(parent);
 	}
 
-	internal static unsafe byte* GetDataSourceName(ClibTWAINApp* t, int index)
+	internal static unsafe byte* GetDataSourceName(ClibTWAINApp* app, int index)
 	{
 		return TWAINGetDataSourceName(index);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool StartTwain(ClibTWAINApp* t, int m_nIndex)
+	internal static unsafe bool StartTwain(ClibTWAINApp* app, int m_nIndex)
 	{
 		return TWAINStartTWAIN(m_nIndex);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool StartScan(ClibTWAINApp* t, [MarshalAs(UnmanagedType.U1)] bool adf, [MarshalAs(UnmanagedType.U1)] bool dialog)
+	internal static unsafe bool StartScan(ClibTWAINApp* app, [MarshalAs(UnmanagedType.U1)] bool adf, [MarshalAs(UnmanagedType.U1)] bool dialog)
 	{
 		return TWAINStartScan(adf, dialog);
 	}
@@ -941,34 +941,34 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool CancelAdf(ClibTWAINApp* t)
+	internal static unsafe bool CancelAdf(ClibTWAINApp* app)
 	{
 		return TWAINADFCancel();
 	}
 
-	internal static unsafe void CloseScan(ClibTWAINApp* t)
+	internal static unsafe void CloseScan(ClibTWAINApp* app)
 	{
 		TWAINCloseScan();
 	}
 
-	internal static unsafe void ExitTwain(ClibTWAINApp* t)
+	internal static unsafe void ExitTwain(ClibTWAINApp* app)
 	{
 		TWAINExit();
 	}
 
-	internal static unsafe void* ListCaps(ClibTWAINApp* t)
+	internal static unsafe void* ListCaps(ClibTWAINApp* app)
 	{
 		return TWAINListCaps();
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool SetMinimumFunction(ClibTWAINApp* t, [MarshalAs(UnmanagedType.U1)] bool indicator, float resolution, int bitDepth)
+	internal static unsafe bool SetMinimumFunction(ClibTWAINApp* app, [MarshalAs(UnmanagedType.U1)] bool indicator, float resolution, int bitDepth)
 	{
 		return TWAINSetMinimumFunction(indicator, resolution, bitDepth);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool SetArrayFunctionValue(ClibTWAINApp* t, S_COMMAND* arrayCommand, int Length)
+	internal static unsafe bool SetArrayFunctionValue(ClibTWAINApp* app, S_COMMAND* arrayCommand, int Length)
 	{
 		// The command array and its length are stored globally before the call, since the call
 		// itself takes no arguments. The length is cut to 16 bits.
@@ -978,32 +978,32 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool SetFunctionValue(ClibTWAINApp* t, int func, int type, [MarshalAs(UnmanagedType.U1)] bool boolData, int intData, float floatData)
+	internal static unsafe bool SetFunctionValue(ClibTWAINApp* app, int func, int type, [MarshalAs(UnmanagedType.U1)] bool boolData, int intData, float floatData)
 	{
 		return TWAINSetFunctionValue(func, type, boolData, intData, floatData);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool IsPendingStatus(ClibTWAINApp* t)
+	internal static unsafe bool IsPendingStatus(ClibTWAINApp* app)
 	{
 		return pendingStatus;
 	}
 
-	internal static unsafe byte* ConvertIcapToString(ClibTWAINApp* t, int func)
+	internal static unsafe byte* ConvertIcapToString(ClibTWAINApp* app, int func)
 	{
 		return (byte*)convertICAP_toString((ushort)func);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool SetTwainValue(ClibTWAINApp* t, int v_set_value)
+	internal static unsafe bool SetTwainValue(ClibTWAINApp* app, int v_set_value)
 	{
 		*(int*)((nint)g_pTWAINApp + 1060) = v_set_value;
 		return true;
 	}
 
-	internal static unsafe void ReleaseAtlModuleT(ATL.CAtlModuleT* t)
+	internal static unsafe void ReleaseAtlModuleT(ATL.CAtlModuleT* module)
 	{
-		DestroyAtlModule((ATL.CAtlModule*)t);
+		DestroyAtlModule((ATL.CAtlModule*)module);
 	}
 
 	/// <summary>
@@ -1027,25 +1027,25 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe ushort DSMCallback(TW_IDENTITY* _pOrigin, TW_IDENTITY* _pDest, uint _DG, ushort _DAT, ushort _MSG, void* _pData)
 	{
-		int t;
-		ushort ar = 0;
+		int message;
+		ushort result = 0;
 		if (!(0 == (nint)_pOrigin))
 		{
-			TW_IDENTITY* @as = GetIdentityAt(g_pTWAINApp, -1);
-			if (*(int*)_pOrigin == *(int*)@as)
+			TW_IDENTITY* source = GetIdentityAt(g_pTWAINApp, -1);
+			if (*(int*)_pOrigin == *(int*)source)
 			{
-				t = _MSG;
+				message = _MSG;
 				// Message 0 and messages 257 to 259 are stored in gDSMessage for the polling code
 				// and answered with 0. Every other message is answered with 1 and not stored.
-				if (t != 0 && (t <= 256 || t > 259))
+				if (message != 0 && (message <= 256 || message > 259))
 				{
-					ar = 1;
+					result = 1;
 				}
 				else
 				{
 					gDSMessage = _MSG;
 				}
-				return ar;
+				return result;
 			}
 		}
 		return 1;
@@ -1081,28 +1081,27 @@ internal partial class Module1
 	internal static unsafe ushort TWAINSetFunction(TW_ONEVALUE* ptwOneValue, TW_CAPABILITY* ptwCapability, ushort Func, [MarshalAs(UnmanagedType.U1)] bool Value)
 	{
 		*(short*)ptwOneValue = 6;
-		int @as;
+		int item;
 		if (!Value)
 		{
-			@as = 0;
+			item = 0;
 		}
 		else
 		{
-			@as = 1;
+			item = 1;
 		}
-		ushort t;
-		int ar = @as;
-		*(int*)((nint)ptwOneValue + 2) = ar;
+		ushort rc;
+		*(int*)((nint)ptwOneValue + 2) = item;
 		*(short*)ptwCapability = (short)Func;
 		*(short*)((nint)ptwCapability + 2) = 5;
 		// Sends the capability set to the current source. A non-zero return is printed before
 		// being handed back to the caller.
-		t = SendDsmMessage(g_pTWAINApp, 1u, 1, 6, (void*)ptwCapability);
-		if (t != 0)
+		rc = SendDsmMessage(g_pTWAINApp, 1u, 1, 6, (void*)ptwCapability);
+		if (rc != 0)
 		{
-			PrintTwainError(t);
+			PrintTwainError(rc);
 		}
-		return t;
+		return rc;
 	}
 
 	/// <summary>
@@ -1110,25 +1109,25 @@ internal partial class Module1
 	/// pointer at offset 1224 as destination. That pointer must be set before any source-level
 	/// call.
 	/// </summary>
-	internal static unsafe ushort SendDsmMessage(TwainApp* t, uint _DG, ushort _DAT, ushort _MSG, void* _pData)
+	internal static unsafe ushort SendDsmMessage(TwainApp* app, uint _DG, ushort _DAT, ushort _MSG, void* _pData)
 	{
-		return _DSM_Entry((TW_IDENTITY*)((nint)t + 1068), *(TW_IDENTITY**)((nint)t + 1224), _DG, _DAT, _MSG, _pData);
+		return _DSM_Entry((TW_IDENTITY*)((nint)app + 1068), *(TW_IDENTITY**)((nint)app + 1224), _DG, _DAT, _MSG, _pData);
 	}
 
 	/// <summary>
 	/// The locked image pointer at 1036 is zeroed first, so getters return null instead of freed
 	/// memory. The handle at 1032 is unlocked before it is freed.
 	/// </summary>
-	internal static unsafe void ReleaseImageMemory(TwainApp* t)
+	internal static unsafe void ReleaseImageMemory(TwainApp* app)
 	{
-		*(int*)((nint)t + 1036) = 0;
-		_DSM_UnlockMemory(*(int*)((nint)t + 1032));
-		_DSM_Free(*(int*)((nint)t + 1032));
+		*(int*)((nint)app + 1036) = 0;
+		_DSM_UnlockMemory(*(int*)((nint)app + 1032));
+		_DSM_Free(*(int*)((nint)app + 1032));
 	}
 
-	internal static unsafe TW_IDENTITY* GetIdentity(TwainApp* t)
+	internal static unsafe TW_IDENTITY* GetIdentity(TwainApp* app)
 	{
-		return (TW_IDENTITY*)((nint)t + 1068);
+		return (TW_IDENTITY*)((nint)app + 1068);
 	}
 
 	/// <summary>
@@ -1136,42 +1135,38 @@ internal partial class Module1
 	/// 156-byte identities, whose count is (end − begin) / 156; three entries span 468 bytes. An
 	/// index at or past that count yields null.
 	/// </summary>
-	internal static unsafe TW_IDENTITY* GetIdentityAt(TwainApp* t, short _index)
+	internal static unsafe TW_IDENTITY* GetIdentityAt(TwainApp* app, short _index)
 	{
 		if (_index < 0)
 		{
-			return *(TW_IDENTITY**)((nint)t + 1224);
+			return *(TW_IDENTITY**)((nint)app + 1224);
 		}
-		NativeVector* ar;
-		uint @as;
-		NativeVector* by;
-		TwainApp* dc = (TwainApp*)((nint)t + 1228);
-		by = (NativeVector*)dc;
+		uint index;
+		NativeVector* sources = (NativeVector*)((nint)app + 1228);
 		// The unsigned cast keeps the bound check from treating a large index as negative.
-		if ((uint)_index < (uint)((*(int*)((nint)by + 16) - *(int*)((nint)by + 12)) / 156))
+		if ((uint)_index < (uint)((*(int*)((nint)sources + 16) - *(int*)((nint)sources + 12)) / 156))
 		{
-			@as = (uint)_index;
-			ar = (NativeVector*)dc;
-			if (@as >= (uint)((*(int*)((nint)ar + 16) - *(int*)((nint)ar + 12)) / 156))
+			index = (uint)_index;
+			if (index >= (uint)((*(int*)((nint)sources + 16) - *(int*)((nint)sources + 12)) / 156))
 			{
 				_invalid_parameter_noinfo();
 			}
-			return (TW_IDENTITY*)((nint)(@as * 156u) + *(int*)((nint)ar + 12));
+			return (TW_IDENTITY*)((nint)(index * 156u) + *(int*)((nint)sources + 12));
 		}
 		return (TW_IDENTITY*)0;
 	}
 
-	internal static unsafe void DeleteNativeNode(NativeAllocation* t)
+	internal static unsafe void DeleteNativeNode(NativeAllocation* allocation)
 	{
-		delete(*(void**)t);
+		delete(*(void**)allocation);
 	}
 
-	internal static unsafe void DeleteNativeBlock(NativePair* t, TW_IDENTITY* _Ptr, uint __unnamed001)
+	internal static unsafe void DeleteNativeBlock(NativePair* pair, TW_IDENTITY* _Ptr, uint __unnamed001)
 	{
 		delete((void*)_Ptr);
 	}
 
-	internal static unsafe void delete(void* t, void* ar)
+	internal static unsafe void delete(void* block, void* place)
 	{
 	}
 
@@ -1179,31 +1174,31 @@ internal partial class Module1
 	/// In a module DLL, the native DllMain is run with the attach reason. The flag and the instance
 	/// handle are kept so ExitPostDllMain can send the matching detach only when attach was sent.
 	/// </summary>
-	internal static unsafe PostDllMain* InitPostDllMain(PostDllMain* t)
+	internal static unsafe PostDllMain* InitPostDllMain(PostDllMain* postDllMain)
 	{
-		*(int*)t = 0;
-		*(int*)t = AfxIsModuleDll();
-		HINSTANCE__* ar = AfxGetInstanceHandleHelper();
-		*(int*)((nint)t + 4) = (int)ar;
-		if (*(int*)t != 0)
+		*(int*)postDllMain = 0;
+		*(int*)postDllMain = AfxIsModuleDll();
+		HINSTANCE__* instance = AfxGetInstanceHandleHelper();
+		*(int*)((nint)postDllMain + 4) = (int)instance;
+		if (*(int*)postDllMain != 0)
 		{
-			InternalDllMain(ar, 1u, (void*)null);
+			InternalDllMain(instance, 1u, (void*)null);
 		}
-		return t;
+		return postDllMain;
 	}
 
-	internal static unsafe void ExitPostDllMain(PostDllMain* t)
+	internal static unsafe void ExitPostDllMain(PostDllMain* postDllMain)
 	{
-		if (*(int*)t != 0)
+		if (*(int*)postDllMain != 0)
 		{
-			InternalDllMain((HINSTANCE__*)*(int*)((nint)t + 4), 0u, (void*)null);
+			InternalDllMain((HINSTANCE__*)*(int*)((nint)postDllMain + 4), 0u, (void*)null);
 		}
 	}
 
-	internal static unsafe PostRawDllMain* InitPostRawDllMain(PostRawDllMain* t)
+	internal static unsafe PostRawDllMain* InitPostRawDllMain(PostRawDllMain* postRawDllMain)
 	{
 		RawDllMain((HINSTANCE__*)null, 1u, (void*)null);
-		return t;
+		return postRawDllMain;
 	}
 
 	/// <summary>
@@ -1297,16 +1292,16 @@ internal partial class Module1
 		ProgressStateApp = CrtImplementationDetails.Progress.State.Uninitialized;
 	}
 
-	internal static unsafe void ReportDefaultDomainFailure(CrtImplementationDetails.LanguageSupport* t)
+	internal static unsafe void ReportDefaultDomainFailure(CrtImplementationDetails.LanguageSupport* languageSupport)
 	{
-		SetGcHandleTarget((GcHandleHolder*)t, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		SetGcHandleTarget((GcHandleHolder*)languageSupport, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		InitDefaultDomain();
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe void ReportUnloadRegistrationFailure(CrtImplementationDetails.LanguageSupport* t)
+	internal static unsafe void ReportUnloadRegistrationFailure(CrtImplementationDetails.LanguageSupport* languageSupport)
 	{
-		SetGcHandleTarget((GcHandleHolder*)t, "The C++ module failed to load during registration for the unload events.\n");
+		SetGcHandleTarget((GcHandleHolder*)languageSupport, "The C++ module failed to load during registration for the unload events.\n");
 		RegisterUnloadHandler(new EventHandler(OnDomainUnload));
 	}
 
@@ -1343,9 +1338,9 @@ internal partial class Module1
 		{
 			// Only the domain whose decrement brings the count to zero also uninitialises the
 			// process. The app-domain exit callbacks always run first.
-			bool t = Interlocked.Decrement(ref DomainRefCount) == 0;
+			bool lastDomain = Interlocked.Decrement(ref DomainRefCount) == 0;
 			_app_exit_callback();
-			if ((byte)(t ? 1 : 0) != 0)
+			if ((byte)(lastDomain ? 1 : 0) != 0)
 			{
 				UninitializeProcess();
 			}
@@ -1358,20 +1353,20 @@ internal partial class Module1
 	/// </summary>
 	[DebuggerStepThrough]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-	internal static unsafe void ExitAppDomain(CrtImplementationDetails.LanguageSupport* t, Exception innerException)
+	internal static unsafe void ExitAppDomain(CrtImplementationDetails.LanguageSupport* languageSupport, Exception innerException)
 	{
 		try
 		{
-			bool @as = (byte)(Interlocked.Decrement(ref DomainRefCount) == 0 ? 1 : 0) != 0;
+			bool lastDomain = (byte)(Interlocked.Decrement(ref DomainRefCount) == 0 ? 1 : 0) != 0;
 			RunAppExitCallback();
-			if (@as)
+			if (lastDomain)
 			{
 				UninitializeProcess();
 			}
 		}
-		catch (Exception ar)
+		catch (Exception e)
 		{
-			ChainExceptions(innerException, ar);
+			ChainExceptions(innerException, e);
 		}
 		catch
 		{
@@ -1385,13 +1380,13 @@ internal partial class Module1
 	/// </summary>
 	[DebuggerStepThrough]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-	internal static unsafe void InitManagedDomain(CrtImplementationDetails.LanguageSupport* t)
+	internal static unsafe void InitManagedDomain(CrtImplementationDetails.LanguageSupport* languageSupport)
 	{
-		bool ar = false;
+		bool referenceAdded = false;
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
-			SetGcHandleTarget((GcHandleHolder*)t, "The C++ module failed to load.\n");
+			SetGcHandleTarget((GcHandleHolder*)languageSupport, "The C++ module failed to load.\n");
 			RuntimeHelpers.PrepareConstrainedRegions();
 			// The increment sits in a finally of a constrained region, so it cannot be interrupted
 			// between the count change and setting the flag. Then ExitAppDomain undoes exactly the
@@ -1402,76 +1397,76 @@ internal partial class Module1
 			finally
 			{
 				Interlocked.Increment(ref DomainRefCount);
-				ar = true;
+				referenceAdded = true;
 			}
-			InitializeDomain(t);
+			InitializeDomain(languageSupport);
 		}
-		catch (Exception @as)
+		catch (Exception e)
 		{
 			// The domain reference is released only if it was taken. Then a module-load exception
 			// is raised with the current phase message.
-			if (ar)
+			if (referenceAdded)
 			{
-				ExitAppDomain(t, @as);
+				ExitAppDomain(languageSupport, e);
 			}
-			ThrowModuleLoadException(GetGcHandleTarget((GcHandleHolder*)t), @as);
+			ThrowModuleLoadException(GetGcHandleTarget((GcHandleHolder*)languageSupport), e);
 		}
 		catch
 		{
-			if (ar)
+			if (referenceAdded)
 			{
-				ExitAppDomain(t, null);
+				ExitAppDomain(languageSupport, null);
 			}
-			ThrowModuleLoadException(GetGcHandleTarget((GcHandleHolder*)t), null);
+			ThrowModuleLoadException(GetGcHandleTarget((GcHandleHolder*)languageSupport), null);
 		}
 	}
 
-	internal static unsafe CrtImplementationDetails.LanguageSupport* InitLanguageSupport(CrtImplementationDetails.LanguageSupport* t)
+	internal static unsafe CrtImplementationDetails.LanguageSupport* InitLanguageSupport(CrtImplementationDetails.LanguageSupport* languageSupport)
 	{
 		// The holder keeps a GCHandle that starts with no target. SetGcHandleTarget later stores
 		// the failure message in it.
-		AllocateGcHandle((GcHandleHolder*)t);
-		return t;
+		AllocateGcHandle((GcHandleHolder*)languageSupport);
+		return languageSupport;
 	}
 
-	internal static unsafe void ReleaseLanguageSupport(CrtImplementationDetails.LanguageSupport* t)
+	internal static unsafe void ReleaseLanguageSupport(CrtImplementationDetails.LanguageSupport* languageSupport)
 	{
-		FreeGcHandle((GcHandleHolder*)t);
+		FreeGcHandle((GcHandleHolder*)languageSupport);
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe GcHandleHolder* AllocateGcHandle(GcHandleHolder* t)
+	internal static unsafe GcHandleHolder* AllocateGcHandle(GcHandleHolder* holder)
 	{
-		IntPtr ar = (IntPtr)GCHandle.Alloc(null);
-		*(void**)t = ar.ToPointer();
-		return t;
+		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
+		*(void**)holder = handle.ToPointer();
+		return holder;
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe void FreeGcHandle(GcHandleHolder* t)
+	internal static unsafe void FreeGcHandle(GcHandleHolder* holder)
 	{
 		// The handle is read back as a 32-bit value. The slot is zeroed after Free so a second
 		// free call does not reuse a freed handle.
-		IntPtr ar = new IntPtr(*(int*)t);
-		GCHandle @as = (GCHandle)ar;
-		@as.Free();
-		*(int*)t = 0;
+		IntPtr pointer = new IntPtr(*(int*)holder);
+		GCHandle handle = (GCHandle)pointer;
+		handle.Free();
+		*(int*)holder = 0;
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe GcHandleHolder* SetGcHandleTarget(GcHandleHolder* ar, string t)
+	internal static unsafe GcHandleHolder* SetGcHandleTarget(GcHandleHolder* holder, string target)
 	{
-		IntPtr @as = new IntPtr(*(int*)ar);
-		GCHandle by = (GCHandle)@as;
-		by.Target = t;
-		return ar;
+		IntPtr pointer = new IntPtr(*(int*)holder);
+		GCHandle handle = (GCHandle)pointer;
+		handle.Target = target;
+		return holder;
 	}
 
-	internal static unsafe string GetGcHandleTarget(GcHandleHolder* t)
+	internal static unsafe string GetGcHandleTarget(GcHandleHolder* holder)
 	{
-		IntPtr ar = new IntPtr(*(int*)t);
-		GCHandle @as = (GCHandle)ar;
-		return (string)@as.Target;
+		IntPtr pointer = new IntPtr(*(int*)holder);
+		GCHandle handle = (GCHandle)pointer;
+		return (string)handle.Target;
 	}
 
 	[DebuggerStepThrough]
@@ -1479,8 +1474,8 @@ internal partial class Module1
 	{
 		if (ModuleHandlePointer != null)
 		{
-			IntPtr t = new IntPtr(ModuleHandlePointer);
-			return (ValueType)GCHandle.FromIntPtr(t);
+			IntPtr pointer = new IntPtr(ModuleHandlePointer);
+			return (ValueType)GCHandle.FromIntPtr(pointer);
 		}
 		return null;
 	}
@@ -1510,9 +1505,9 @@ internal partial class Module1
 	{
 		if (!HasHandleTarget())
 		{
-			object t = new object();
+			object lockObject = new object();
 			ModuleHandlePointer = null;
-			SetHandleLock(t);
+			SetHandleLock(lockObject);
 			InitRefCount = 0;
 		}
 		InitRefCount++;
@@ -1522,26 +1517,26 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool EnterHandleMonitor()
 	{
-		bool t = false;
+		bool entered = false;
 		if (HasHandleTarget())
 		{
 			Monitor.Enter(GetHandleLock());
-			t = true;
+			entered = true;
 		}
-		return t;
+		return entered;
 	}
 
 	[DebuggerStepThrough]
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool ExitHandleMonitor()
 	{
-		bool t = false;
+		bool exited = false;
 		if (HasHandleTarget())
 		{
 			Monitor.Exit(GetHandleLock());
-			t = true;
+			exited = true;
 		}
-		return t;
+		return exited;
 	}
 
 	[DebuggerStepThrough]
@@ -1566,19 +1561,19 @@ internal partial class Module1
 	internal static unsafe int _initatexit_m()
 	{
 		bool @as = true;
-		int ar = 0;
+		int result = 0;
 		if (EnsureInitialized() == @as)
 		{
 			// 128 bytes hold 32 function-pointer slots of 4 bytes each, which is why the size is
 			// set to 32. The begin pointer is stored encoded, and end equals begin while the list
 			// is empty.
-			IntPtr t = Marshal.AllocHGlobal(128);
-			OnExitBegin = (delegate*<void>*)_encode_pointer(t.ToPointer());
+			IntPtr block = Marshal.AllocHGlobal(128);
+			OnExitBegin = (delegate*<void>*)_encode_pointer(block.ToPointer());
 			OnExitEnd = OnExitBegin;
 			ExitListSize = 32u;
-			ar = 1;
+			result = 1;
 		}
-		return ar;
+		return result;
 	}
 
 	[DebuggerStepThrough]
@@ -1588,8 +1583,8 @@ internal partial class Module1
 		// Unlike _initatexit_m, this returns 1 even when initialisation did not take place.
 		if (EnsureInitialized() == ar)
 		{
-			IntPtr t = Marshal.AllocHGlobal(128);
-			__onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(t.ToPointer());
+			IntPtr block = Marshal.AllocHGlobal(128);
+			__onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(block.ToPointer());
 			__onexitend_app_domain = __onexitbegin_app_domain;
 			__exit_list_size_app_domain = 32u;
 		}
@@ -1609,11 +1604,11 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static unsafe delegate*<void*> ResolveMethodPointer(delegate*<void*> methodToken)
 	{
-		IntPtr t;
-		RuntimeMethodHandle ar;
-		ModuleHandle @as = GetThisModuleHandle();
-		ar = @as.ResolveMethodHandle((int)methodToken);
-		t = ar.GetFunctionPointer();
-		return (delegate*<void*>)t.ToPointer();
+		IntPtr pointer;
+		RuntimeMethodHandle method;
+		ModuleHandle module = GetThisModuleHandle();
+		method = module.ResolveMethodHandle((int)methodToken);
+		pointer = method.GetFunctionPointer();
+		return (delegate*<void*>)pointer.ToPointer();
 	}
 }

@@ -44,7 +44,7 @@ internal partial class Module1
 
 	internal static void UninitializeProcess() { ProcessStartupDone = false; }
 
-	internal static unsafe void InitializeDomain(CrtImplementationDetails.LanguageSupport* t) { DomainStartupDone = true; }
+	internal static unsafe void InitializeDomain(CrtImplementationDetails.LanguageSupport* languageSupport) { DomainStartupDone = true; }
 
 	internal static void InitDefaultDomain() { }
 
@@ -52,7 +52,7 @@ internal partial class Module1
 
 	internal static bool CheckDomainStartup() { return DomainStartupDone; }
 
-	internal static unsafe void DestroyAtlModule(ATL.CAtlModule* t) { }
+	internal static unsafe void DestroyAtlModule(ATL.CAtlModule* module) { }
 
-	internal static unsafe void DestroyTwainModule(ATL.CAtlDllModuleT* t) { }
+	internal static unsafe void DestroyTwainModule(ATL.CAtlDllModuleT* module) { }
 }
