@@ -529,7 +529,7 @@ internal partial class Module1
 				// type did not match.
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
-			else if (5 == conType)
+			else if (TWON_ONEVALUE == conType)
 			{
 				TW_ONEVALUE_INT16* oneValue = (TW_ONEVALUE_INT16*)_DSM_LockMemory(hContainer);
 				if (1 == *(ushort*)oneValue)
@@ -560,19 +560,19 @@ internal partial class Module1
 			if (4 == conType)
 			{
 				enumeration = (TW_ENUMERATION_UINT16*)_DSM_LockMemory(hContainer);
-				if (4 == *(ushort*)enumeration)
+				if (TWTY_UINT16 == *(ushort*)enumeration)
 				{
 					*val = *(ushort*)(*(int*)((nint)enumeration + 6) * 2 + (nint)enumeration + 14);
 					found = true;
 				}
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
-			else if (5 == conType)
+			else if (TWON_ONEVALUE == conType)
 			{
 				oneValue = (TW_ONEVALUE*)_DSM_LockMemory(hContainer);
 				// The single-value item is stored as a 32-bit field, and only its low 16 bits are
 				// kept.
-				if (4 == *(ushort*)oneValue)
+				if (TWTY_UINT16 == *(ushort*)oneValue)
 				{
 					*(short*)val = (short)(*(int*)((nint)oneValue + 2));
 					found = true;
@@ -608,7 +608,7 @@ internal partial class Module1
 				}
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
-			else if (5 == conType)
+			else if (TWON_ONEVALUE == conType)
 			{
 				oneValue = (TW_ONEVALUE_STR32*)_DSM_LockMemory(hContainer);
 				if (9 == *(ushort*)oneValue)
@@ -645,7 +645,7 @@ internal partial class Module1
 				}
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
-			else if (5 == conType)
+			else if (TWON_ONEVALUE == conType)
 			{
 				oneValue = (TW_ONEVALUE_STR64*)_DSM_LockMemory(hContainer);
 				if (10 == *(ushort*)oneValue)
@@ -682,7 +682,7 @@ internal partial class Module1
 				}
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
-			else if (5 == conType)
+			else if (TWON_ONEVALUE == conType)
 			{
 				oneValue = (TW_ONEVALUE_STR128*)_DSM_LockMemory(hContainer);
 				if (11 == *(ushort*)oneValue)
@@ -719,7 +719,7 @@ internal partial class Module1
 				}
 				_DSM_UnlockMemory(*(int*)((nint)pCap + 4));
 			}
-			else if (5 == conType)
+			else if (TWON_ONEVALUE == conType)
 			{
 				oneValue = (TW_ONEVALUE_STR255*)_DSM_LockMemory(hContainer);
 				if (12 == *(ushort*)oneValue)
@@ -842,19 +842,19 @@ internal partial class Module1
 		ushort ch;
 		char* fileName = lpszPathName;
 		current = lpszPathName;
-		if (*(ushort*)lpszPathName != (ushort)0)
+		if (*(ushort*)lpszPathName != 0)
 		{
 			do
 			{
 				next = CharNextW(current);
-				ch = (ushort)(*(ushort*)current);
+				ch = *(ushort*)current;
 				if (ch == 92 || ch == 47 || ch == 58)
 				{
 					fileName = next;
 				}
 				current = next;
 			}
-			while (*(ushort*)next != (ushort)0);
+			while (*(ushort*)next != 0);
 		}
 		// The byte distance is halved because the characters are 2 bytes wide.
 		return (uint)(int)((nint)fileName - (nint)lpszPathName >> 1);
@@ -1029,7 +1029,7 @@ internal partial class Module1
 	{
 		int message;
 		ushort result = 0;
-		if (!(0 == (nint)_pOrigin))
+		if (_pOrigin != null)
 		{
 			TW_IDENTITY* source = GetIdentityAt(g_pTWAINApp, -1);
 			if (*(int*)_pOrigin == *(int*)source)
@@ -1096,8 +1096,8 @@ internal partial class Module1
 		*(short*)((nint)ptwCapability + 2) = 5;
 		// Sends the capability set to the current source. A non-zero return is printed before
 		// being handed back to the caller.
-		rc = SendDsmMessage(g_pTWAINApp, 1u, 1, 6, (void*)ptwCapability);
-		if (rc != 0)
+		rc = SendDsmMessage(g_pTWAINApp, DG_CONTROL, DAT_CAPABILITY, MSG_SET, ptwCapability);
+		if (rc != TWRC_SUCCESS)
 		{
 			PrintTwainError(rc);
 		}
@@ -1153,7 +1153,7 @@ internal partial class Module1
 			}
 			return (TW_IDENTITY*)((nint)(index * 156u) + *(int*)((nint)sources + 12));
 		}
-		return (TW_IDENTITY*)0;
+		return null;
 	}
 
 	internal static unsafe void DeleteNativeNode(NativeAllocation* allocation)
@@ -1182,7 +1182,7 @@ internal partial class Module1
 		*(int*)((nint)postDllMain + 4) = (int)instance;
 		if (*(int*)postDllMain != 0)
 		{
-			InternalDllMain(instance, 1u, (void*)null);
+			InternalDllMain(instance, 1u, null);
 		}
 		return postDllMain;
 	}
@@ -1191,13 +1191,13 @@ internal partial class Module1
 	{
 		if (*(int*)postDllMain != 0)
 		{
-			InternalDllMain((HINSTANCE__*)*(int*)((nint)postDllMain + 4), 0u, (void*)null);
+			InternalDllMain((HINSTANCE__*)*(int*)((nint)postDllMain + 4), 0u, null);
 		}
 	}
 
 	internal static unsafe PostRawDllMain* InitPostRawDllMain(PostRawDllMain* postRawDllMain)
 	{
-		RawDllMain((HINSTANCE__*)null, 1u, (void*)null);
+		RawDllMain(null, 1u, null);
 		return postRawDllMain;
 	}
 
@@ -1207,13 +1207,13 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void InitRawExit()
 	{
-		RawDllMain((HINSTANCE__*)null, 1u, (void*)null);
+		RawDllMain(null, 1u, null);
 		_atexit_m((delegate*<void>)(&RawExitCallback));
 	}
 
 	internal static unsafe void RawExitCallback()
 	{
-		RawDllMain((HINSTANCE__*)null, 0u, (void*)null);
+		RawDllMain(null, 0u, null);
 	}
 
 	/// <summary>
@@ -1243,18 +1243,9 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsStartupActive()
 	{
-		int t;
 		// Startup is active when the domain has started but not finished, or when the process has
 		// started, has not finished, and native startup state is still 0.
-		if (CheckDomainStartup() && !DomainStartupDone || CheckProcessStartup() && !ProcessStartupDone && (int)__native_startup_state == 0)
-		{
-			t = 1;
-		}
-		else
-		{
-			t = 0;
-		}
-		return (byte)t != 0;
+		return CheckDomainStartup() && !DomainStartupDone || CheckProcessStartup() && !ProcessStartupDone && (int)__native_startup_state == 0;
 	}
 
 	internal static void ResetExitCallbackDepth()
@@ -1340,7 +1331,7 @@ internal partial class Module1
 			// process. The app-domain exit callbacks always run first.
 			bool lastDomain = Interlocked.Decrement(ref DomainRefCount) == 0;
 			_app_exit_callback();
-			if ((byte)(lastDomain ? 1 : 0) != 0)
+			if (lastDomain)
 			{
 				UninitializeProcess();
 			}
@@ -1357,7 +1348,7 @@ internal partial class Module1
 	{
 		try
 		{
-			bool lastDomain = (byte)(Interlocked.Decrement(ref DomainRefCount) == 0 ? 1 : 0) != 0;
+			bool lastDomain = Interlocked.Decrement(ref DomainRefCount) == 0;
 			RunAppExitCallback();
 			if (lastDomain)
 			{
@@ -1484,16 +1475,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool HasHandleTarget()
 	{
-		int t;
-		if (GetHandleLock() == null)
-		{
-			t = 0;
-		}
-		else
-		{
-			t = 1;
-		}
-		return (byte)t != 0;
+		return GetHandleLock() != null;
 	}
 
 	/// <summary>
@@ -1560,9 +1542,8 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static unsafe int _initatexit_m()
 	{
-		bool @as = true;
 		int result = 0;
-		if (EnsureInitialized() == @as)
+		if (EnsureInitialized())
 		{
 			// 128 bytes hold 32 function-pointer slots of 4 bytes each, which is why the size is
 			// set to 32. The begin pointer is stored encoded, and end equals begin while the list
@@ -1579,9 +1560,8 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static unsafe int _initatexit_app_domain()
 	{
-		bool ar = true;
 		// Unlike _initatexit_m, this returns 1 even when initialisation did not take place.
-		if (EnsureInitialized() == ar)
+		if (EnsureInitialized())
 		{
 			IntPtr block = Marshal.AllocHGlobal(128);
 			__onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(block.ToPointer());
