@@ -102,7 +102,7 @@ namespace Drarodex.ScannerLibrary
 			EventHandler<ImageAcquiredEventArgs> e = ImageAcquired;
 			if (e != null)
 			{
-				e(this, new ImageAcquiredEventArgs(index, image, (ImageFormat)(param.ImageFormat ?? 4)));
+				e(this, new ImageAcquiredEventArgs(index, image, (ImageFormat)(param.ImageFormat ?? (int)ImageFormat.Jfif)));
 			}
 		}
 		/// <summary>
@@ -119,9 +119,9 @@ namespace Drarodex.ScannerLibrary
 			if (image == null || param == null)
 				return null;
 
-			ImageFormat format = (ImageFormat)(param.ImageFormat ?? 4);
-			// A missing quality falls back to 80, the default of JpegQueryRange.
-			int quality = (param.JpegQuality ?? JpegQueryRange.DefaultValue);
+			ImageFormat format = (ImageFormat)(param.ImageFormat ?? (int)ImageFormat.Jfif);
+			// A missing quality falls back to 80, the default of JpegQualityRange.
+			int quality = (param.JpegQuality ?? JpegQualityRange.DefaultValue);
 			return ImageUtils.EncodeImage(image, format, quality);
 		}
 
@@ -131,7 +131,7 @@ namespace Drarodex.ScannerLibrary
 		/// </summary>
 		protected static readonly ValueRange<int> ResolutionRange = new ValueRange<int>(0, int.MaxValue, 400);
 		protected static readonly ValueRange<int> ContrastRange = new ValueRange<int>(-100, 100, 0);
-		protected static readonly ValueRange<int> JpegQueryRange = new ValueRange<int>(0, 100, 80);
+		protected static readonly ValueRange<int> JpegQualityRange = new ValueRange<int>(0, 100, 80);
 		protected static readonly ValueRange<int> BrightnessRange = new ValueRange<int>(-100, 100, 0);
 		protected static readonly ValueRange<int> GammaRange = new ValueRange<int>(1, 99, 10);
 		protected static readonly ValueRange<int> HighlightRange = new ValueRange<int>(1, 255, 255);

@@ -60,8 +60,8 @@ namespace Drarodex.ScannerLibrary.Utilities
 				var codec = ImageCodecInfo.GetImageEncoders()
 					.FirstOrDefault(item => item.FormatID.Equals(systemFormat.Guid));
 				var encoderParameters = new EncoderParameters(1);
-				var quantityParameter = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)quality);
-				encoderParameters.Param[0] = quantityParameter;
+				var qualityParameter = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)quality);
+				encoderParameters.Param[0] = qualityParameter;
 				// Re-wrapping in a new Bitmap means the caller's image is left undisposed and
 				// unchanged; only the copy is disposed here.
 				using (image = new Bitmap(image))

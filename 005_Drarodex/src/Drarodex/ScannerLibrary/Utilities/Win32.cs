@@ -66,7 +66,7 @@ namespace Drarodex.ScannerLibrary.Utilities
 				// currently connected.
 				hDevInfo = SetupDiGetClassDevs(IntPtr.Zero, null, IntPtr.Zero, (uint)(DIGCF.ALLCLASSES | DIGCF.FUNCTIONCLASS));
 				// SetupDiGetClassDevs signals failure with INVALID_HANDLE_VALUE (-1), not zero.
-				if (hDevInfo == new IntPtr(-1))
+				if (hDevInfo == new IntPtr(Constants.INVALID_HANDLE_VALUE))
 				{
 					// invalid
 					return dest;
@@ -82,12 +82,12 @@ namespace Drarodex.ScannerLibrary.Utilities
 						// 情報なし
 						break;
 					}
-					string clazz = GetDeviceRegistryPropertyString(hDevInfo, ref devInfo, (int)SPDRP.CLASS);
+					string clazz = GetDeviceRegistryPropertyString(hDevInfo, ref devInfo, SPDRP.CLASS);
 					// Only devices in the Image setup class are kept, and entries with an empty
 					// description are skipped.
 					if (string.Equals(clazz, "Image", StringComparison.OrdinalIgnoreCase))
 					{
-						string deviceDesc = GetDeviceRegistryPropertyString(hDevInfo, ref devInfo, (int)SPDRP.DEVICEDESC);
+						string deviceDesc = GetDeviceRegistryPropertyString(hDevInfo, ref devInfo, SPDRP.DEVICEDESC);
 						if (!string.IsNullOrEmpty(deviceDesc))
 						{
 							dest.Add(deviceDesc);
@@ -124,7 +124,7 @@ namespace Drarodex.ScannerLibrary.Utilities
 				// PRESENT limits the results to devices that are currently attached; otherwise
 				// this matches GetInstalledImagingDevices.
 				hDevInfo = SetupDiGetClassDevs(IntPtr.Zero, null, IntPtr.Zero, (uint)(DIGCF.ALLCLASSES | DIGCF.PRESENT | DIGCF.FUNCTIONCLASS));
-				if (hDevInfo == new IntPtr(-1))
+				if (hDevInfo == new IntPtr(Constants.INVALID_HANDLE_VALUE))
 				{
 					// invalid
 					return dest;
@@ -138,10 +138,10 @@ namespace Drarodex.ScannerLibrary.Utilities
 						// 情報なし
 						break;
 					}
-					string clazz = GetDeviceRegistryPropertyString(hDevInfo, ref devInfo, (int)SPDRP.CLASS);
+					string clazz = GetDeviceRegistryPropertyString(hDevInfo, ref devInfo, SPDRP.CLASS);
 					if (string.Equals(clazz, "Image", StringComparison.OrdinalIgnoreCase))
 					{
-						string deviceDesc = GetDeviceRegistryPropertyString(hDevInfo, ref devInfo, (int)SPDRP.DEVICEDESC);
+						string deviceDesc = GetDeviceRegistryPropertyString(hDevInfo, ref devInfo, SPDRP.DEVICEDESC);
 						if (!string.IsNullOrEmpty(deviceDesc))
 						{
 							dest.Add(deviceDesc);
