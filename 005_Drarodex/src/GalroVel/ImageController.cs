@@ -477,17 +477,17 @@ namespace GalroVel
 
             switch (nColorMode)
             {
-                case 2:         //black/white
+                case NativeLibs.Constants.SCAN_BW_MODE:         //black/white
 
                     bmpihInfoHeader.biBitCount = 1;
                     break;
 
-                case 1:         //gray scale
+                case NativeLibs.Constants.SCAN_GREY_MODE:         //gray scale
 
                     bmpihInfoHeader.biBitCount = 8;
                     break;
 
-                case 4:         //color
+                case NativeLibs.Constants.SCAN_TRUECOLOR_MODE:         //color
 
                     bmpihInfoHeader.biBitCount = 24;
                     break;
@@ -526,7 +526,7 @@ namespace GalroVel
                         rgb[i].rgbBlue = (byte)(i * 255 / (rgb.Length - 1));
                         rgb[i].rgbGreen = rgb[i].rgbBlue;
                         rgb[i].rgbRed = rgb[i].rgbBlue;
-                        rgb[i].rgbReserved = (byte)0;
+                        rgb[i].rgbReserved = 0;
                     }
 
                     // fill in long values in bitmap header
@@ -574,7 +574,7 @@ namespace GalroVel
             // Writing the last byte sizes the stream to the full bfSize up front, so addLine can
             // seek backwards from the end.
             _stream.Seek((bmpfhFileHeader.bfSize - 1), SeekOrigin.Begin);
-            _stream.Write(new byte[1], 0, (int)1);
+            _stream.Write(new byte[1], 0, 1);
             _stream.Seek(0, SeekOrigin.End);
         }       
 

@@ -11,7 +11,7 @@ namespace GalroVel
         {
             // The device is looked up by the fixed name "Business Card"; a missing device is
             // recorded as a HasScanner error as well as returned as false.
-            if (!NativeLibs.IO_HasScanner("Business Card"))
+            if (!NativeLibs.IO_HasScanner(NativeLibs.Constants.DEVICE_NAME))
             {
                 ERRORS.Instance.Errors.Add(new Error(ERRORS.Codes.HasScanner));
                 return false;
@@ -71,7 +71,7 @@ namespace GalroVel
             NativeLibs.set_attribute attr = new NativeLibs.set_attribute();
             attr.resolution = resolution;
             // Mode 1 is fixed here, so the 1-bit branch below is never taken with this value.
-            attr.scan_mode = 1;
+            attr.scan_mode = NativeLibs.Constants.SCAN_GREY_MODE;
             attr.left = left;
             attr.top = top;
             attr.right = right;
@@ -97,7 +97,7 @@ namespace GalroVel
                 if (false == NativeLibs.IO_GetPageDimension(attr_ptr, ref read_width, ref read_height)) throw new System.Exception("GetPageDimension");
                 if (false == NativeLibs.IO_StartScanPage(attr_ptr, ref read_width, ref read_height)) throw new System.Exception("StartScanPage");
 
-                if (2 == attr.scan_mode) // B/W のみ用の設定
+                if (NativeLibs.Constants.SCAN_BW_MODE == attr.scan_mode) // B/W のみ用の設定
                 {
                     // One bit per pixel: width 100 gives (107)/8 = 13, plus 3 is 16, rounded down
                     // to a multiple of 4 gives 16 bytes.
@@ -124,10 +124,10 @@ namespace GalroVel
                 while (remain_height > 0)
                 {
                     //--------------読み込み
-                    System.IntPtr piImageBlock = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(40 * line_bytes);
+                    System.IntPtr piImageBlock = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(NativeLibs.Constants.LINE_PER_BLOCK * line_bytes);
                     read_line = NativeLibs.IO_GetImageBlock(
                         piImageBlock,
-                        (short)((40 <= remain_height) ? 40 : remain_height),
+                        (short)((NativeLibs.Constants.LINE_PER_BLOCK <= remain_height) ? NativeLibs.Constants.LINE_PER_BLOCK : remain_height),
                         attr_ptr,
                         read_width,
                         read_height
@@ -141,7 +141,7 @@ namespace GalroVel
                     }
                     // A count above 40 would overrun the 40-line buffer, so it is clamped to the
                     // requested count.
-                    if (read_line > 40) read_line = (short)((40 <= remain_height) ? 40 : remain_height);
+                    if (read_line > NativeLibs.Constants.LINE_PER_BLOCK) read_line = (short)((NativeLibs.Constants.LINE_PER_BLOCK <= remain_height) ? NativeLibs.Constants.LINE_PER_BLOCK : remain_height);
 
                     byte[] lpbyData = new byte[read_line * line_bytes];
                     System.Runtime.InteropServices.Marshal.Copy(piImageBlock, lpbyData, 0, (int)read_line * line_bytes);
