@@ -110,7 +110,6 @@ namespace bizcardCommon
                     // A non-numeric departCode throws here and the whole login returns null.
                     departCode = System.Convert.ToInt32(loginInfo.departCode);
                 }
-                var tmp = loginInfo.statusCode;
                 hashResAPI.Add("statusCode", loginInfo.statusCode);
                 hashResAPI.Add("employeeCode", loginInfo.employeeCode); 
                 hashResAPI.Add("departCode", departCode);
@@ -664,11 +663,11 @@ namespace bizcardCommon
         /// example, "PLAY_SESSION=abc; Path=/" gives "abc". If several entries match, the last one
         /// wins. With no match, or no cookie header at all, it returns null.
         /// </summary>
-        private string CookieGeneration(string[] kookie)
+        private string CookieGeneration(string[] cookies)
         {
             string playCookieRe=null;
             int i;
-            foreach (string x in kookie){
+            foreach (string x in cookies){
                 //PLAY_SESSIONを探す
                 if (0 <= x.IndexOf("PLAY_SESSION=")) { 
                 //中身見てみよう
@@ -697,11 +696,11 @@ namespace bizcardCommon
 
         /// <summary>
         /// Takes the values of the last "Set-Cookie" or "cookie" header. GetValues by index relies
-        /// on AllKeys and index order matching. If neither header is present, test stays empty.
+        /// on AllKeys and index order matching. If neither header is present, cookieValues stays empty.
         /// </summary>
         private string GetCookie(WebHeaderCollection Header){
             int i = 0;
-            string[] test=new string[0];
+            string[] cookieValues=new string[0];
 
             foreach (string a in Header.AllKeys)
             {
@@ -709,13 +708,13 @@ namespace bizcardCommon
                 if (a=="Set-Cookie" || a=="cookie" ) 
                     //GetValues(i)の引数は数字
                     //ヘッダから情報を持ってくる
-                    test = Header.GetValues(i);
+                    cookieValues = Header.GetValues(i);
                     
                 i++;
                 }
             
             //クッキーを探す
-            return CookieGeneration(test);
+            return CookieGeneration(cookieValues);
         }
 
         /// <summary>
@@ -827,15 +826,13 @@ namespace bizcardCommon
         private string doCiper(string strKey, string strTargetWord)
         {
             byte[] sBytes;
-            byte[] pBytes;
-            Encoding SJISenc = System.Text.Encoding.GetEncoding("UTF-8");
-            sBytes = SJISenc.GetBytes(strTargetWord);
-            pBytes = Encoding.UTF8.GetBytes(strTargetWord);
+            Encoding utf8Enc = System.Text.Encoding.GetEncoding("UTF-8");
+            sBytes = utf8Enc.GetBytes(strTargetWord);
 
             byte[] customerSrc;
             // PKCS#5-style padding to an 8-byte block. nPad is 1–8, so input already a multiple of
             // 8 gains a full block of 8s. For example, 13 bytes gives nPad 3 and 16 bytes total.
-            int nPad = 8 - (sBytes.Length % 8);
+            int nPad = Const.BLOCK_SIZE - (sBytes.Length % Const.BLOCK_SIZE);
             byte[] nsrc = new byte[sBytes.Length + nPad];
             Buffer.BlockCopy(sBytes, 0, nsrc, 0, sBytes.Length);
 
@@ -859,7 +856,7 @@ namespace bizcardCommon
             BlowFishCS.BlowFish bf = new BlowFishCS.BlowFish(strKey);
             byte[] dBytes = bf.Decrypt_ECB(sBytes);
             //去除 padding 
-            int nPad = Math.Min((int)dBytes[dBytes.Length - 1], 8);
+            int nPad = Math.Min((int)dBytes[dBytes.Length - 1], Const.BLOCK_SIZE);
             byte[] dstBytes = new byte[dBytes.Length - nPad];
             Buffer.BlockCopy(dBytes, 0, dstBytes, 0, dstBytes.Length);
             //轉回字串 
