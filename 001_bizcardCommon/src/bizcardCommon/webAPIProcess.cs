@@ -431,13 +431,13 @@ namespace bizcardCommon
                 var ser = new DataContractJsonSerializer(typeof(ResInfoUploadBase));
                 byte[] bytes = System.Text.Encoding.Unicode.GetBytes(json);
                 var stream2 = new System.IO.MemoryStream(bytes);
-                ResInfoUploadBase loginInfo = (ResInfoUploadBase)ser.ReadObject(stream2);
+                ResInfoUploadBase uploadBaseInfo = (ResInfoUploadBase)ser.ReadObject(stream2);
                 hashResAPI.Add("send_date", strYYYYMMDDHHMISS);
                 // tranid identifies the batch and must be passed as intTranID to doUpload and
                 // doUploadEnd.
-                hashResAPI.Add("tranid", loginInfo.tranid);
-                hashResAPI.Add("statusCode", loginInfo.statusCode);
-                hashResAPI.Add("errorMessage", loginInfo.errorMessage);
+                hashResAPI.Add("tranid", uploadBaseInfo.tranid);
+                hashResAPI.Add("statusCode", uploadBaseInfo.statusCode);
+                hashResAPI.Add("errorMessage", uploadBaseInfo.errorMessage);
 
                 //出力されたクッキーを探すし、Generationメソッドに渡し、
                 //正規のセッションキーを得って、ハッシュテーブルにブチ込む
@@ -568,11 +568,11 @@ namespace bizcardCommon
                 var ser = new DataContractJsonSerializer(typeof(ResInfoUploadCard));
                 byte[] bytes = System.Text.Encoding.Unicode.GetBytes(json);
                 var stream2 = new System.IO.MemoryStream(bytes);
-                ResInfoUploadCard loginInfo = (ResInfoUploadCard)ser.ReadObject(stream2);
+                ResInfoUploadCard uploadCardInfo = (ResInfoUploadCard)ser.ReadObject(stream2);
 
-                hashResAPI.Add("statusCode", loginInfo.statusCode);
-                hashResAPI.Add("cardid", loginInfo.cardid);
-                hashResAPI.Add("errorMessage", loginInfo.errorMessage);
+                hashResAPI.Add("statusCode", uploadCardInfo.statusCode);
+                hashResAPI.Add("cardid", uploadCardInfo.cardid);
+                hashResAPI.Add("errorMessage", uploadCardInfo.errorMessage);
 
                 //出力されたクッキーを探すし、Generationメソッドに渡し、
                 //正規のセッションキーを得って、ハッシュテーブルにブチ込む
@@ -639,10 +639,10 @@ namespace bizcardCommon
                 var ser = new DataContractJsonSerializer(typeof(ResInfoUploadEnd));
                 byte[] bytes = System.Text.Encoding.Unicode.GetBytes(json);
                 var stream2 = new System.IO.MemoryStream(bytes);
-                ResInfoUploadEnd loginInfo = (ResInfoUploadEnd)ser.ReadObject(stream2);
+                ResInfoUploadEnd uploadEndInfo = (ResInfoUploadEnd)ser.ReadObject(stream2);
 
-                hashResAPI.Add("statusCode", loginInfo.statusCode);
-                hashResAPI.Add("errorMessage", loginInfo.errorMessage);
+                hashResAPI.Add("statusCode", uploadEndInfo.statusCode);
+                hashResAPI.Add("errorMessage", uploadEndInfo.errorMessage);
 
                 //出力されたクッキーを探すし、Generationメソッドに渡し、
                 //正規のセッションキーを得って、ハッシュテーブルにブチ込む
